@@ -1,0 +1,60 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Always-on USB on/off setting.
+    /// </summary>
+    public class AlwaysOnUSBItem : SettingItem, IDisposable
+    {
+        private bool isCapable;
+        private bool isChecked;
+
+        /// <summary>
+        /// The setter only changes the local flag. Nothing is written to the system from this
+        /// class.
+        /// </summary>
+        public bool IsChecked
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return isChecked; }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { isChecked = value; }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,520 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// One battery slot, main or second: builds its messages and detail strings from native battery
+	/// data and owns the native scale and status buffers.
+	/// </summary>
+	public class Battery : IDisposable
+	{
+		/// <summary>
+		/// Every non-empty message ends with this divider so concatenated messages stay separated.
+		/// </summary>
+		public const string MSG_DIVIDER = "\r\n\r\n";
+
+		private Resource res;
+
+		private BatteryNo batteryNo;
+
+		private unsafe CPwrMgrBattery* myBattery;
+
+		private unsafe CPwrMgrBatteryScale* batteryScale;
+
+		private unsafe _SMART_BATTERY_STATUS* sbs;
+
+		private string invalidStirng;
+
+		private string titleMessage;
+
+		private string invitation1Message;
+
+		private string invitation2Message;
+
+		private string invitation3Message;
+
+		private bool isInstalled;
+
+		private BatteryCondition condition;
+
+		private BatteryRemainingTime remainingTime;
+
+		private BatteryCompletionTime completionTime;
+
+		private BatteryRemainingPercent remainingPercent;
+
+		private BatteryStatus status;
+
+		private string remainingCapacity = default(string);
+
+		private string fullChargeCapacity = default(string);
+
+		private string designCapacity = default(string);
+
+		private string wattage = default(string);
+
+		private string current = default(string);
+
+		private string voltage = default(string);
+
+		private string temperature = default(string);
+
+		private string cycleCount = default(string);
+
+		private string manufactureName = default(string);
+
+		private string manufactureDate = default(string);
+
+		private string firstUsedDate = default(string);
+
+		private string serialNumber = default(string);
+
+		private string barCodingNumber = default(string);
+
+		private string deviceName = default(string);
+
+		private string designVoltage = default(string);
+
+		private string deviceChemistry = default(string);
+
+		private string lastGaugeReset = default(string);
+
+		private string reconditioningDate = default(string);
+
+		private unsafe void Destroy()
+		{
+			CPwrMgrBatteryScale* ptr = this.batteryScale;
+			if (ptr != null)
+			{
+				NativeMethods.DestructBatteryScale(ptr);
+				NativeMethods.delete((void*)ptr);
+			}
+			// sbs is deleted whether or not batteryScale was set.
+			NativeMethods.delete((void*)sbs);
+		}
+
+		private unsafe void Release()
+		{
+			CPwrMgrBatteryScale* ptr = this.batteryScale;
+			if (ptr != null)
+			{
+				NativeMethods.DestructBatteryScale(ptr);
+				NativeMethods.delete((void*)ptr);
+			}
+			NativeMethods.delete((void*)sbs);
+		}
+
+		private unsafe void SetDeviceChemistry()
+		{
+			// Stays the invalid text unless the presence flag in the status block is set.
+			this.deviceChemistry = this.invalidStirng;
+			_SMART_BATTERY_STATUS* ptr = this.sbs;
+			if (*(int*)((byte*)ptr + 120) != 0)
+			{
+				uint num = (uint)*(int*)((byte*)ptr + 124);
+				switch (num)
+				{
+					case 1u:
+						this.deviceChemistry = this.res.LoadStringW(618u);
+						break;
+					case 16u:
+						this.deviceChemistry = this.res.LoadStringW(619u);
+						break;
+					case 256u:
+						this.deviceChemistry = this.res.LoadStringW(620u);
+						break;
+					case 4096u:
+						this.deviceChemistry = this.res.LoadStringW(621u);
+						break;
+					case 65536u:
+						this.deviceChemistry = this.res.LoadStringW(623u);
+						break;
+					// 0xFFFFFFFF has its own text, separate from the default for other unknown
+					// codes.
+					case 4294967295u:
+						this.deviceChemistry = this.res.LoadStringW(622u);
+						break;
+					default:
+						this.deviceChemistry = this.res.LoadStringW(617u);
+						break;
+				}
+			}
+		}
+
+		private unsafe void SetLastGaugeReset()
+		{
+			// Selects string 605 when the value is 16, otherwise 604.
+			int resId = ((*(int*)((byte*)this.sbs + 124) == 16) ? 1 : 0) + 604;
+			this.lastGaugeReset = this.res.LoadStringW((uint)resId);
+		}
+
+		internal unsafe string GetErrorMessage()
+		{
+			string result;
+			// The error text is produced only when this field equals -1; any other value means no
+			// error.
+			if (*(int*)((byte*)this.myBattery + 28) != -1)
+			{
+				result = "";
+			}
+			else
+			{
+				string temp = this.res.LoadStringW(700u);
+				result = this.titleMessage + temp + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		internal unsafe string GetTrickleChargeErrorMessage()
+		{
+			string result;
+			if (*(int*)((byte*)this.myBattery + 304) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				string temp = this.res.LoadStringW(701u);
+				result = this.titleMessage + temp + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		internal unsafe string GetHighTemperatureErrorMessage()
+		{
+			string result;
+			// Reads the same flag as the trickle-charge check, so both messages appear together;
+			// this one has no title prefix.
+			if (*(int*)((byte*)this.myBattery + 304) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				result = this.res.LoadStringW(702u) + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		internal unsafe string GetUnsupportBatteryErrorMessage()
+		{
+			string result;
+			if (*(int*)((byte*)this.myBattery + 312) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				string temp = this.res.LoadStringW(702u);
+				result = this.titleMessage + temp + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		internal unsafe string GetOverheatedErrorMessage()
+		{
+			string result;
+			if (*(int*)((byte*)this.myBattery + 316) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				string temp = this.res.LoadStringW(704u);
+				result = this.titleMessage + temp + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		internal unsafe string GetPermanentErrorMessage()
+		{
+			string result;
+			if (*(int*)((byte*)this.myBattery + 320) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				string temp = this.res.LoadStringW(705u);
+				result = this.titleMessage + temp + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		internal unsafe string GetNonThinkPadErrorMessage()
+		{
+			string result;
+			if (*(int*)((byte*)this.myBattery + 324) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				int condition = *(int*)((byte*)this.myBattery + 432);
+				// Even with the flag set, the message appears only if one of bits 0x1, 0x2, 0x4 or
+				// 0x10 is set.
+				if ((condition & 1) == 0 && (condition & 6) == 0 && (condition & 16) == 0)
+				{
+					result = "";
+				}
+				else
+				{
+					result = this.invitation3Message + "\r\n\r\n";
+				}
+			}
+			return result;
+		}
+
+		internal unsafe string GetWrongACAdapterErrorMessage()
+		{
+			string result;
+			if (*(int*)((byte*)this.myBattery + 328) == 0)
+			{
+				result = "";
+			}
+			else
+			{
+				result = this.res.LoadStringW(707u) + "\r\n\r\n";
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Main battery uses flag bit 0x10 and bit 12 for the variant; second uses bit 20 and bit
+		/// 28. Either way the text is string 673 or 674.
+		/// </summary>
+		internal string GetReconditionMessage(uint condition)
+		{
+			uint resId = 0u;
+			BatteryNo batteryNo = this.batteryNo;
+			// Any battery number other than main or second leaves resId at 0 and loads string 0.
+			if (batteryNo != BatteryNo.main)
+			{
+				if (batteryNo == BatteryNo.second)
+				{
+					if ((condition & 1048576u) == 0u)
+					{
+						return "";
+					}
+					resId = (condition >> 28 & 1u) + 673u;
+				}
+			}
+			else
+			{
+				if ((condition & 16u) == 0u)
+				{
+					return "";
+				}
+				resId = (condition >> 12 & 1u) + 673u;
+			}
+			string temp = this.res.LoadStringW(resId);
+			return this.titleMessage + temp + "\r\n\r\n";
+		}
+
+		internal string GetThresholdsMessage(uint condition, uint thresholds)
+		{
+			string ms = "";
+			BatteryNo batteryNo = this.batteryNo;
+			if (batteryNo != BatteryNo.main)
+			{
+				if (batteryNo == BatteryNo.second)
+				{
+					// The second battery uses the upper half: condition bits 16 to 28, start
+					// threshold in byte 2, stop in byte 3.
+					ms = this.GetConditionString((condition >> 16 & 0x1fffu), thresholds >> 16 & 255u, thresholds >> 24);
+				}
+			}
+			else
+			{
+				// The main battery uses the low 13 condition bits, start threshold in byte 0, stop
+				// in byte 1.
+				ms = this.GetConditionString((ushort)condition & 0x1fffu, thresholds & 255u, thresholds >> 8 & 255u);
+			}
+			if (ms == "")
+			{
+				return "";
+			}
+			return this.titleMessage + ms + "\r\n\r\n";
+		}
+
+		internal string GetConditionString(uint condition, uint thresholdStart, uint thresholdStop)
+		{
+			// Masks to 8175, which drops bit 4, so a condition of 0x11 is still treated as 1.
+			uint temp = condition & 8175u;
+			string result;
+			if (temp != 1u)
+			{
+				if (temp != 2u)
+				{
+					if (temp != 3u)
+					{
+						result = "";
+					}
+					else
+					{
+						// The start value is shown plus one; for example thresholds 39 and 80
+						// appear as 40 and 80.
+						result = this.res.Format(672u, thresholdStart + 1u, thresholdStop);
+					}
+				}
+				else
+				{
+					result = this.res.Format(671u, thresholdStop);
+				}
+			}
+			else
+			{
+				result = this.res.Format(670u, thresholdStart + 1u);
+			}
+			return result;
+		}
+
+		public bool IsInstalled
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get { return this.isInstalled; }
+		}
+
+		public BatteryCondition Condition
+		{
+			get { return this.condition; }
+		}
+
+		public BatteryRemainingTime RemainingTime
+		{
+			get { return this.remainingTime; }
+		}
+
+		public BatteryCompletionTime CompletionTime
+		{
+			get { return this.completionTime; }
+		}
+
+		public BatteryRemainingPercent RemainingPercent
+		{
+			get { return this.remainingPercent; }
+		}
+
+		public BatteryStatus Status
+		{
+			get { return this.status; }
+		}
+
+		public string RemainingCapacity
+		{
+			get { return this.remainingCapacity; }
+		}
+
+		public string FullChargeCapacity
+		{
+			get { return this.fullChargeCapacity; }
+		}
+
+		public string DesignCapacity
+		{
+			get { return this.designCapacity; }
+		}
+
+		public string Wattage
+		{
+			get { return this.wattage; }
+		}
+
+		public string Current
+		{
+			get { return this.current; }
+		}
+
+		public string Voltage
+		{
+			get { return this.voltage; }
+		}
+
+		public string Temperature
+		{
+			get { return this.temperature; }
+		}
+
+		public string CycleCount
+		{
+			get { return this.cycleCount; }
+		}
+
+		public string ManufactureName
+		{
+			get { return this.manufactureName; }
+		}
+
+		public string ManufactureDate
+		{
+			get { return this.manufactureDate; }
+		}
+
+		public string FirstUsedDate
+		{
+			get { return this.firstUsedDate; }
+		}
+
+		public string SerialNumber
+		{
+			get { return this.serialNumber; }
+		}
+
+		public string BarCodingNumber
+		{
+			get { return this.barCodingNumber; }
+		}
+
+		public string DeviceName
+		{
+			get { return this.deviceName; }
+		}
+
+		public string DesignVoltage
+		{
+			get { return this.designVoltage; }
+		}
+
+		public string DeviceChemistry
+		{
+			get { return this.deviceChemistry; }
+		}
+
+		public string LastGaugeReset
+		{
+			get { return this.lastGaugeReset; }
+		}
+
+		public string ReconditioningDate
+		{
+			get { return this.reconditioningDate; }
+		}
+
+		/// <summary>
+		/// Frees the scale and the status buffer by hand when disposing, and through Release
+		/// otherwise; both paths do the same work.
+		/// </summary>
+		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				CPwrMgrBatteryScale* ptr = this.batteryScale;
+				if (ptr != null)
+				{
+					NativeMethods.DestructBatteryScale(ptr);
+					NativeMethods.delete((void*)ptr);
+				}
+				NativeMethods.delete((void*)sbs);
+				return;
+			}
+			Release();
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+	}
+}

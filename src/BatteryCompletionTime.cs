@@ -1,0 +1,69 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// Time until charging completes, as hours, minutes and display text; CanAccess is always true.
+	/// </summary>
+	public class BatteryCompletionTime : SettingItem, IDisposable
+	{
+		private Resource res;
+
+		private unsafe CPwrMgrBattery* myBattery;
+
+		private bool isCapable;
+
+		private string displayText;
+
+		private uint hours;
+
+		private uint minutes;
+
+		public uint Hours
+		{
+			get { return this.hours; }
+		}
+
+		public uint Minutes
+		{
+			get { return this.minutes; }
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool IsCapable()
+		{
+			return isCapable;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool CanAccess()
+		{
+			return true;
+		}
+
+		public override string ToString()
+		{
+			return displayText;
+		}
+
+		private void Destroy()
+		{
+		}
+
+		private void Release()
+		{
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+	}
+}

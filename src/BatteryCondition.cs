@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// Battery health item exposing a Condition and its display text; CanAccess is always true.
+	/// </summary>
+	public class BatteryCondition : SettingItem, IDisposable
+	{
+		/// <summary>
+		/// Values are explicit, so the order of declaration does not matter; 0 means Invalid.
+		/// </summary>
+		public enum Condition
+		{
+			Yellow = 5,
+			NotInstalled = 1,
+			Invalid = 0,
+			Green = 4,
+			Red = 3,
+			error = 2
+		}
+
+		private Resource res;
+
+		private unsafe CPwrMgrBattery* myBattery;
+
+		private bool isCapable;
+
+		private string displayText;
+
+		private Condition myCondition;
+
+		public Condition MyCondition
+		{
+			get { return this.myCondition; }
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool IsCapable()
+		{
+			return isCapable;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool CanAccess()
+		{
+			return true;
+		}
+
+		public override string ToString()
+		{
+			return displayText;
+		}
+
+		private void Destroy()
+		{
+		}
+
+		private void Release()
+		{
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+	}
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// Remaining charge as a percentage with preformatted display text; CanAccess is always true.
+	/// </summary>
+	public class BatteryRemainingPercent : SettingItem, IDisposable
+	{
+		private Resource res;
+
+		private unsafe CPwrMgrBattery* myBattery;
+
+		private bool isCapable;
+
+		private string displayText;
+
+		private uint percent;
+
+		public uint Percent
+		{
+			get { return this.percent; }
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool IsCapable()
+		{
+			return isCapable;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool CanAccess()
+		{
+			return true;
+		}
+
+		public override string ToString()
+		{
+			return displayText;
+		}
+
+		private void Destroy()
+		{
+		}
+
+		private void Release()
+		{
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+	}
+}

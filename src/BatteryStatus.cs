@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// Charge or discharge state of a battery with its display text; CanAccess is always true.
+	/// </summary>
+	public class BatteryStatus : SettingItem, IDisposable
+	{
+		/// <summary>
+		/// Implicit values from 0 (charge) to 5 (detach); reordering members changes their numbers.
+		/// </summary>
+		public enum Status
+		{
+			charge,
+			discharge,
+			dischargeAC,
+			noActive,
+			error,
+			detach
+		}
+
+		private Resource res;
+
+		private unsafe CPwrMgrBattery* myBattery;
+
+		private bool isCapable;
+
+		private string displayText;
+
+		private Status myStatus;
+
+		public Status MyStatus
+		{
+			get { return this.myStatus; }
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool IsCapable()
+		{
+			return isCapable;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool CanAccess()
+		{
+			return true;
+		}
+
+		public override string ToString()
+		{
+			return displayText;
+		}
+
+		private void Destroy()
+		{
+		}
+
+		private void Release()
+		{
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+	}
+}

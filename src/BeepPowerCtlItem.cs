@@ -1,0 +1,89 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Beep options, held as two separate flags: a general beep and a lid-close beep.
+    /// </summary>
+    public class BeepPowerCtlItem : SettingItem, IDisposable
+    {
+        private bool isCapable;
+        private bool isChecked;
+        private bool isEnabled;
+        private bool lidCloseBeepIsCapable;
+        private bool lidCloseBeepIsChecked;
+
+        /// <summary>
+        /// IsChecked and LidCloseBeepIsChecked are set independently. Neither setter changes the
+        /// other.
+        /// </summary>
+        public bool IsChecked
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return isChecked; }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { isChecked = value; }
+        }
+
+        /// <summary>
+        /// Read-only to callers. It has no setter here.
+        /// </summary>
+        public bool IsEnabled
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return isEnabled; }
+        }
+
+        /// <summary>
+        /// Read-only. It reports whether the lid-close beep can be offered at all.
+        /// </summary>
+        public bool LidCloseBeepIsCapable
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return lidCloseBeepIsCapable; }
+        }
+
+        public bool LidCloseBeepIsChecked
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return lidCloseBeepIsChecked; }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { lidCloseBeepIsChecked = value; }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

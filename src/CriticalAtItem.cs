@@ -1,0 +1,76 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Battery level that raises the critical alarm. It has the same 0 to 100 percent range as the
+    /// low-battery level.
+    /// </summary>
+    public class CriticalAtItem : ValueWithRangeItem, IDisposable
+    {
+        private bool isCapable;
+        private ValueWithRange value;
+
+        /// <summary>
+        /// Every instance reports itself capable.
+        /// </summary>
+        private void CheckCapability()
+        {
+            isCapable = true;
+        }
+
+        /// <summary>
+        /// The range is 0 to 100 inclusive. Nothing here keeps this level below the low-battery
+        /// level.
+        /// </summary>
+        private void CreateValue()
+        {
+            value.SetMin(0);
+            value.SetMax(100);
+            value.SetUint("%");
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the shared range object, not a copy.
+        /// </summary>
+        public override ValueWithRange GetSettableValue()
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

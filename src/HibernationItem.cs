@@ -1,0 +1,68 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Hibernation on/off setting, plus the data shown in its detail dialog.
+    /// </summary>
+    public class HibernationItem : SettingItem, IDisposable
+    {
+        private Resource res;
+        private bool isCapable;
+        private bool isChecked;
+        private string rootPath;
+        /// <summary>
+        /// Sizes are kept as ulong so that drive and file sizes above 4 GB fit.
+        /// </summary>
+        private ulong driveSize;
+        private ulong freeSize;
+        private ulong fileSize;
+        private bool hiberFileCreated;
+
+        public bool IsChecked
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return isChecked; }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { isChecked = value; }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        /// <summary>
+        /// Passes the current field values through unchanged. The dialog shows whatever they last
+        /// held.
+        /// </summary>
+        public void ShowHiberDetailDialog()
+        {
+            res.ShowHiberDetailDialog(rootPath, hiberFileCreated, driveSize, fileSize, freeSize);
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// Long-life charging option; IsChecked holds the user's choice until BatteryInformer.Apply
+	/// writes it.
+	/// </summary>
+	public class LongBatteryHealthModeItem : SettingItem, IDisposable
+	{
+		private bool isCapable;
+
+		private bool isChecked;
+
+		public bool IsChecked
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get { return this.isChecked; }
+			[param: MarshalAs(UnmanagedType.U1)] set { this.isChecked = value; }
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool IsCapable()
+		{
+			return isCapable;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public override bool CanAccess()
+		{
+			return true;
+		}
+
+		private void Destroy()
+		{
+		}
+
+		private void Release()
+		{
+		}
+
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+	}
+}

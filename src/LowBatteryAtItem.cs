@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Battery level that raises the low-battery alarm, as a percentage range item.
+    /// </summary>
+    public class LowBatteryAtItem : ValueWithRangeItem, IDisposable
+    {
+        private bool isCapable;
+        private ValueWithRange value;
+
+        /// <summary>
+        /// Every instance reports itself capable.
+        /// </summary>
+        private void CheckCapability()
+        {
+            isCapable = true;
+        }
+
+        /// <summary>
+        /// The range is 0 to 100 inclusive, with "%" as the unit label. Any value outside it falls
+        /// outside what the item offers.
+        /// </summary>
+        private void CreateValue()
+        {
+            value.SetMin(0);
+            value.SetMax(100);
+            value.SetUint("%");
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the shared range object, not a copy.
+        /// </summary>
+        public override ValueWithRange GetSettableValue()
+        {
+            return value;
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Refresh-rate item where AC and DC share one list.
+    /// </summary>
+    public class LowerRefreshRateItem : ValueWithIndexItem, IDisposable
+    {
+        private Resource res;
+        private bool isCapable;
+        private ValueWithIndex value;
+
+        private ValueWithIndex GetSettableValue()
+        {
+            return value;
+        }
+
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Returns the same instance as the DC getter.
+        /// </summary>
+        public override ValueWithIndex GetSettableValueAC()
+        {
+            return value;
+        }
+
+        public override ValueWithIndex GetSettableValueDC()
+        {
+            return value;
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

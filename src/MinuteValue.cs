@@ -1,0 +1,194 @@
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+	/// <summary>
+	/// Timeout value held in seconds but set and shown in minutes; 0 means never.
+	/// </summary>
+	public class MinuteValue : ValueWithRange
+	{
+		public static uint SIXTY_SECONDS = 60u;
+		private uint MAX;
+		private uint MIN;
+		private Resource res;
+		private string unitMin;
+		private string unitMins;
+		private string unitNever;
+		private bool canUse30Seconds;
+
+		public MinuteValue()
+		{
+			bool temp = false;
+			try
+			{
+				Resource res = new Resource();
+				this.res = res;
+				canUse30Seconds = false;
+				unitMin = res.LoadStringW(755u);
+				unitMins = res.LoadStringW(754u);
+				unitNever = res.LoadStringW(400u);
+				// Default MAX is uint.MaxValue, so stepping up is effectively unbounded until
+				// SetMax is called.
+				MAX = uint.MaxValue;
+				MIN = 0u;
+				temp = true;
+			}
+			finally
+			{
+				// If loading any string throws, base cleanup runs before the exception leaves the
+				// constructor.
+				if (!temp)
+				{
+					base.Dispose(true);
+				}
+			}
+		}
+
+		private void Destroy()
+		{
+			Release();
+		}
+
+		private void Release()
+		{
+		}
+
+		public bool CanUse30Seconds
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return canUse30Seconds;
+			}
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				canUse30Seconds = value;
+			}
+		}
+
+		public override uint GetMin()
+		{
+			// MIN is stored in seconds; GetMin converts back to minutes, e.g. 120 gives 2.
+			return MIN / 60u;
+		}
+
+		public override uint GetMax()
+		{
+			// Unlike GetMin this returns seconds as stored, not minutes.
+			return MAX;
+		}
+
+		public override void SetMin(uint value)
+		{
+			// Minutes to seconds with no overflow check; inputs above uint.MaxValue / 60 wrap.
+			MIN = value * 60u;
+		}
+
+		public override void SetMax(uint value)
+		{
+			MAX = value * 60u;
+		}
+
+		public override void SetUint(string unit)
+		{
+		}
+
+		public override uint IncreaseCurrentValue(uint value)
+		{
+			// With 30 seconds allowed, steps go 0 → 30 → 60; otherwise anything below 60 jumps
+			// straight to 60.
+			if (canUse30Seconds)
+			{
+				if (value < 30u)
+				{
+					return 30u;
+				}
+				if (value < 60u)
+				{
+					return 60u;
+				}
+			}
+			else if (value < 60u)
+			{
+				return 60u;
+			}
+			uint max = MAX;
+			// Clamps to MAX when less than a minute remains, avoiding overflow of value + 60.
+			if (max - value < 60u)
+			{
+				return max;
+			}
+			// Rounds up to the next whole minute: 150 gives 210 - 30 = 180.
+			return value + 60u - (value + 60u) % 60u;
+		}
+
+		public override uint DecreaseCurrentValue(uint value)
+		{
+			if (!canUse30Seconds)
+			{
+				if (value <= 60u)
+				{
+					return MIN;
+				}
+				// Drops to the previous whole minute: 150 gives 90 - 30 = 60.
+				return value - 60u - (value - 60u) % 60u;
+			}
+			if (value <= 30u)
+			{
+				return MIN;
+			}
+			if (value <= 60u)
+			{
+				return 30u;
+			}
+			return value - 60u - (value - 60u) % 60u;
+		}
+
+		public override string ToString(uint value)
+		{
+			// Zero seconds is shown as the "never" text.
+			if (value == 0u)
+			{
+				return unitNever;
+			}
+			string text = null;
+			// Values below 60 are printed as a bare number with no unit text, e.g. 30 gives "30 ".
+			if (value >= 60u)
+			{
+				value /= 60u;
+				text = unitMin;
+				if (value > 1u)
+				{
+					text = unitMins;
+				}
+			}
+			return string.Format("{0} {1}", value, text);
+		}
+
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					Destroy();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+				return;
+			}
+			try
+			{
+				Release();
+			}
+			finally
+			{
+				base.Dispose(false);
+			}
+		}
+
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Cooling-scheme item. AdvancedAtm uses 100, apart from the values 1 through 4.
+    /// </summary>
+    public class OptiSchemeItem : ValueWithIndexItem, IDisposable
+    {
+        public enum SettableValue
+        {
+            Undefined = 0,
+            AdvancedAtm = 100,
+            MinimizeTemperature = 4,
+            MinimizeFanSpeed = 3,
+            BallanceAllParam = 2,
+            MaximizePerformance = 1,
+        }
+
+        private Resource res;
+        private bool isCapable;
+        private ValueWithIndex valueOptiSchemeAC;
+        private ValueWithIndex valueOptiSchemeDC;
+        private ValueWithIndex valueFanSpeed;
+
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Any nonzero native result means the advanced mode can be changed.
+        /// </summary>
+        public bool AdvancedATMIsCapable()
+        {
+            int i = PWMUICtl.atoCanChangeAttri() == 0 ? 0 : 1;
+            return i != 0 ? true : false;
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    public partial class PowerButtonItem : ValueWithIndexItem, IDisposable
+    {
+        private Resource res;
+        private bool isCapable;
+        private ValueWithIndex value2K;
+        private ValueWithIndex valueXP;
+
+        /// <summary>
+        /// Every instance reports itself capable.
+        /// </summary>
+        private void CheckCapability()
+        {
+            isCapable = true;
+        }
+
+        /// <summary>
+        /// The 2K list has three choices and no value 1. Text 503 maps to value 8 here.
+        /// </summary>
+        private void CreateValue2K()
+        {
+            value2K.Add(2u, res.LoadStringW(501));
+            value2K.Add(4u, res.LoadStringW(502));
+            value2K.Add(8u, res.LoadStringW(503));
+        }
+
+        /// <summary>
+        /// The XP list adds values 1 and 16 and maps text 503 to 128 instead of 8. A saved value
+        /// must be looked up in whichever list is active.
+        /// </summary>
+        private void CreateValueXP()
+        {
+            valueXP.Add(1u, res.LoadStringW(500));
+            valueXP.Add(2u, res.LoadStringW(501));
+            valueXP.Add(4u, res.LoadStringW(502));
+            valueXP.Add(128u, res.LoadStringW(503));
+            valueXP.Add(16u, res.LoadStringW(504));
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// AC and DC share the choices returned by GetSettableValue.
+        /// </summary>
+        public override ValueWithIndex GetSettableValueAC()
+        {
+            return GetSettableValue();
+        }
+
+        public override ValueWithIndex GetSettableValueDC()
+        {
+            return GetSettableValue();
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Evritra.PowerManager.PWMUICtl
+{
+    /// <summary>
+    /// Video playback option, written through the native power manager interface.
+    /// </summary>
+    public class VideoPlaybackItem : SettingItem, IDisposable
+    {
+        private bool isCapable;
+        private bool isChecked;
+
+        /// <summary>
+        /// Sends nothing when the item is not capable. The bool is passed as the uint 1 or 0.
+        /// </summary>
+        internal unsafe void Apply()
+        {
+            if (isCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetVideoPlaybackRestoreSystemFromS3(PwmgrNative.theVideoPlayback(), (uint)(isChecked ? 1 : 0));
+            }
+        }
+
+        public bool IsChecked
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get { return isChecked; }
+            [param: MarshalAs(UnmanagedType.U1)]
+            set { isChecked = value; }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool IsCapable()
+        {
+            return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Only the public Dispose calls this, always with true.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        {
+            if (!p)
+            {
+                try
+                {
+                }
+                finally
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
