@@ -12,8 +12,28 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isChecked;
 
         /// <summary>
-        /// The setter only changes the local flag. Nothing is written to the system from this
-        /// class.
+        /// Reads capability and value from the host.
+        /// </summary>
+        internal void Refresh()
+        {
+            DeviceSwitch device = PwmgrNative.theDevice("AlwaysOnUSB");
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
+            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
+        }
+
+        /// <summary>
+        /// Sends nothing when the item is not capable.
+        /// </summary>
+        internal void Apply()
+        {
+            if (isCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("AlwaysOnUSB"), (uint)(isChecked ? 1 : 0));
+            }
+        }
+
+        /// <summary>
+        /// The setter only changes the local flag; Apply writes it to the host.
         /// </summary>
         public bool IsChecked
         {

@@ -11,6 +11,27 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private bool isChecked;
 
+        /// <summary>
+        /// Reads capability and value from the host.
+        /// </summary>
+        internal void Refresh()
+        {
+            DeviceSwitch device = PwmgrNative.theDevice("AutoNotify");
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
+            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
+        }
+
+        /// <summary>
+        /// Sends nothing when the item is not capable.
+        /// </summary>
+        internal void Apply()
+        {
+            if (isCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("AutoNotify"), (uint)(isChecked ? 1 : 0));
+            }
+        }
+
         public bool IsChecked
         {
             get { return isChecked; }

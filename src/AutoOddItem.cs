@@ -14,6 +14,14 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithIndex value;
 
+        public AutoOddItem()
+        {
+            res = new Resource();
+            value = new ValueWithIndex();
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("AutoOdd")) == 1;
+            CreateValue();
+        }
+
         /// <summary>
         /// Choices are added in order: disabled (373), then enabled (374).
         /// </summary>

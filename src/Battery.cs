@@ -82,6 +82,115 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private string reconditioningDate = default(string);
 
+		/// <summary>
+		/// Besides the offsets above, the battery object holds installed (+ 0), percent (+ 4), status
+		/// (+ 8), remaining minutes (+ 12), completion minutes (+ 16) and condition (+ 20); the status
+		/// block holds remaining, full-charge and design capacity (+ 0, 4, 8, mWh), current (+ 12, mA),
+		/// voltage (+ 16, mV), temperature (+ 20, 0.1 K), cycle count (+ 24), design voltage (+ 28,
+		/// mV), manufacture, first-used and reconditioning dates (+ 32, 36, 44, packed as day | month
+		/// &lt;&lt; 5 | (year - 1980) &lt;&lt; 9), serial number (+ 40), manufacture name (+ 48, 16
+		/// chars), device name (+ 80, 16 chars) and bar-coding number (+ 128, 32 chars).
+		/// </summary>
+		public unsafe Battery(BatteryNo batteryNo)
+		{
+			this.res = new Resource();
+			this.batteryNo = batteryNo;
+			this.myBattery = NativeMethods.GetBattery((uint)batteryNo);
+			this.batteryScale = NativeMethods.NewBatteryScale(this.myBattery);
+			this.sbs = NativeMethods.NewSmartBatteryStatus();
+			this.condition = new BatteryCondition(batteryNo);
+			this.remainingTime = new BatteryRemainingTime(batteryNo);
+			this.completionTime = new BatteryCompletionTime(batteryNo);
+			this.remainingPercent = new BatteryRemainingPercent(batteryNo);
+			this.status = new BatteryStatus(batteryNo);
+			this.invalidStirng = this.res.LoadStringW(600u);
+			// 601 for the main battery, 602 for the second.
+			this.titleMessage = this.res.LoadStringW(600u + (uint)batteryNo);
+			this.invitation1Message = this.titleMessage + this.res.LoadStringW(603u);
+			this.invitation2Message = this.titleMessage + this.res.LoadStringW(606u);
+			this.invitation3Message = this.titleMessage + this.res.LoadStringW(706u);
+		}
+
+		internal unsafe void Refresh()
+		{
+			NativeMethods.RefreshBattery(this.myBattery);
+			this.isInstalled = *(int*)this.myBattery != 0;
+			this.condition.Refresh();
+			this.remainingTime.Refresh();
+			this.completionTime.Refresh();
+			this.remainingPercent.Refresh();
+			this.status.Refresh();
+			if (!this.isInstalled)
+			{
+				this.remainingCapacity = this.fullChargeCapacity = this.designCapacity = this.wattage = this.current =
+					this.voltage = this.temperature = this.cycleCount = this.manufactureName = this.manufactureDate =
+					this.firstUsedDate = this.serialNumber = this.barCodingNumber = this.deviceName = this.designVoltage =
+					this.deviceChemistry = this.lastGaugeReset = this.reconditioningDate = this.invalidStirng;
+				return;
+			}
+			NativeMethods.GetSmartBatteryStatus(this.myBattery, this.sbs);
+			byte* s = (byte*)this.sbs;
+			this.remainingCapacity = this.res.Format(607u, *(int*)s);
+			this.fullChargeCapacity = this.res.Format(607u, *(int*)(s + 4));
+			this.designCapacity = this.res.Format(607u, *(int*)(s + 8));
+			this.current = this.res.Format(609u, *(int*)(s + 12));
+			this.voltage = this.res.Format(610u, *(int*)(s + 16) / 1000.0);
+			this.wattage = this.res.Format(608u, (long)*(int*)(s + 16) * *(int*)(s + 12) / 1000);
+			this.temperature = this.res.Format(611u, (*(int*)(s + 20) - 2731.5) / 10.0);
+			this.cycleCount = (*(int*)(s + 24)).ToString();
+			this.designVoltage = this.res.Format(610u, *(int*)(s + 28) / 1000.0);
+			this.manufactureDate = this.GetDate(*(int*)(s + 32));
+			this.firstUsedDate = this.GetDate(*(int*)(s + 36));
+			this.serialNumber = (*(int*)(s + 40)).ToString();
+			this.reconditioningDate = this.GetDate(*(int*)(s + 44));
+			this.manufactureName = this.GetText((char*)(s + 48), 16);
+			this.deviceName = this.GetText((char*)(s + 80), 16);
+			this.barCodingNumber = this.GetText((char*)(s + 128), 32);
+			this.SetDeviceChemistry();
+			this.SetLastGaugeReset();
+		}
+
+		/// <summary>
+		/// The invalid text for a date of 0.
+		/// </summary>
+		private string GetDate(int date)
+		{
+			if (date == 0)
+			{
+				return this.invalidStirng;
+			}
+			return this.res.Format(615u, new DateTime(1980 + (date >> 9), date >> 5 & 15, date & 31));
+		}
+
+		/// <summary>
+		/// Text up to the first null within size characters; the invalid text when empty.
+		/// </summary>
+		private unsafe string GetText(char* text, int size)
+		{
+			int length = 0;
+			while (length < size && text[length] != '\0')
+			{
+				length++;
+			}
+			return length == 0 ? this.invalidStirng : new string(text, 0, length);
+		}
+
+		/// <summary>
+		/// The stronger invitation, for a Red condition.
+		/// </summary>
+		internal string GetInvitation2Message()
+		{
+			return this.condition.MyCondition == BatteryCondition.Condition.Red ? this.invitation2Message + MSG_DIVIDER : "";
+		}
+
+		/// <summary>
+		/// The milder invitation, for a Yellow condition.
+		/// </summary>
+		internal string GetInvitation1Message()
+		{
+			return this.condition.MyCondition == BatteryCondition.Condition.Yellow ? this.invitation1Message + MSG_DIVIDER : "";
+		}
+
 		private unsafe void Destroy()
 		{
 			CPwrMgrBatteryScale* ptr = this.batteryScale;
@@ -184,9 +293,8 @@ namespace Evritra.PowerManager.PWMUICtl
 		internal unsafe string GetHighTemperatureErrorMessage()
 		{
 			string result;
-			// Reads the same flag as the trickle-charge check, so both messages appear together;
-			// this one has no title prefix.
-			if (*(int*)((byte*)this.myBattery + 304) == 0)
+			// This one has no title prefix.
+			if (*(int*)((byte*)this.myBattery + 308) == 0)
 			{
 				result = "";
 			}
@@ -206,7 +314,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				string temp = this.res.LoadStringW(702u);
+				string temp = this.res.LoadStringW(703u);
 				result = this.titleMessage + temp + "\r\n\r\n";
 			}
 			return result;

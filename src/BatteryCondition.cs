@@ -31,6 +31,22 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private Condition myCondition;
 
+		public unsafe BatteryCondition(BatteryNo batteryNo)
+		{
+			res = new Resource();
+			myBattery = NativeMethods.GetBattery((uint)batteryNo);
+		}
+
+		/// <summary>
+		/// Reads the host's battery object; not capable when the battery is absent.
+		/// </summary>
+		internal unsafe void Refresh()
+		{
+			isCapable = *(int*)myBattery != 0;
+			myCondition = isCapable ? (Condition)(*(int*)((byte*)myBattery + 20)) : Condition.NotInstalled;
+			displayText = res.LoadStringW(640u + (uint)myCondition);
+		}
+
 		public Condition MyCondition
 		{
 			get { return this.myCondition; }

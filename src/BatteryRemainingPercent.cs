@@ -18,6 +18,22 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private uint percent;
 
+		public unsafe BatteryRemainingPercent(BatteryNo batteryNo)
+		{
+			res = new Resource();
+			myBattery = NativeMethods.GetBattery((uint)batteryNo);
+		}
+
+		/// <summary>
+		/// Reads the host's battery object; not capable when the battery is absent.
+		/// </summary>
+		internal unsafe void Refresh()
+		{
+			isCapable = *(int*)myBattery != 0;
+			percent = isCapable ? *(uint*)((byte*)myBattery + 4) : 0u;
+			displayText = isCapable ? res.Format(613u, percent) : res.LoadStringW(600u);
+		}
+
 		public uint Percent
 		{
 			get { return this.percent; }

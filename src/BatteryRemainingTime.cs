@@ -21,6 +21,24 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private uint minutes;
 
+		public unsafe BatteryRemainingTime(BatteryNo batteryNo)
+		{
+			res = new Resource();
+			myBattery = NativeMethods.GetBattery((uint)batteryNo);
+		}
+
+		/// <summary>
+		/// Reads the host's battery object; not capable when the battery is absent.
+		/// </summary>
+		internal unsafe void Refresh()
+		{
+			isCapable = *(int*)myBattery != 0;
+			uint value = isCapable ? *(uint*)((byte*)myBattery + 12) : 0u;
+			hours = value / 60u;
+			minutes = value % 60u;
+			displayText = isCapable ? res.Format(612u, hours, minutes) : res.LoadStringW(600u);
+		}
+
 		public uint Hours
 		{
 			get { return this.hours; }

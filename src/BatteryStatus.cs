@@ -31,6 +31,22 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private Status myStatus;
 
+		public unsafe BatteryStatus(BatteryNo batteryNo)
+		{
+			res = new Resource();
+			myBattery = NativeMethods.GetBattery((uint)batteryNo);
+		}
+
+		/// <summary>
+		/// Reads the host's battery object; not capable when the battery is absent.
+		/// </summary>
+		internal unsafe void Refresh()
+		{
+			isCapable = *(int*)myBattery != 0;
+			myStatus = isCapable ? (Status)(*(int*)((byte*)myBattery + 8)) : Status.detach;
+			displayText = res.LoadStringW(630u + (uint)myStatus);
+		}
+
 		public Status MyStatus
 		{
 			get { return this.myStatus; }

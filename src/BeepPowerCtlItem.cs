@@ -15,6 +15,35 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool lidCloseBeepIsChecked;
 
         /// <summary>
+        /// Reads capability and value from the host.
+        /// </summary>
+        internal void Refresh()
+        {
+            DeviceSwitch device = PwmgrNative.theDevice("Beep");
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
+            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
+            isEnabled = PwmgrNative.PwmgrInterface_IsEnabled(device) == 1;
+            DeviceSwitch lidCloseBeep = PwmgrNative.theDevice("LidCloseBeep");
+            lidCloseBeepIsCapable = PwmgrNative.PwmgrInterface_IsCapable(lidCloseBeep) == 1;
+            lidCloseBeepIsChecked = PwmgrNative.PwmgrInterface_GetValue(lidCloseBeep) != 0;
+        }
+
+        /// <summary>
+        /// Sends nothing when the item is not capable.
+        /// </summary>
+        internal void Apply()
+        {
+            if (isCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("Beep"), (uint)(isChecked ? 1 : 0));
+            }
+            if (lidCloseBeepIsCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("LidCloseBeep"), (uint)(lidCloseBeepIsChecked ? 1 : 0));
+            }
+        }
+
+        /// <summary>
         /// IsChecked and LidCloseBeepIsChecked are set independently. Neither setter changes the
         /// other.
         /// </summary>

@@ -10,6 +10,19 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithRange value;
 
+        /// <summary>
+        /// A range from 0 to the host's highest brightness level.
+        /// </summary>
+        public BrighenessItem()
+        {
+            value = new ValueWithRange();
+            DeviceSwitch brightness = PwmgrNative.theDevice("Brightness");
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(brightness) == 1;
+            value.SetMin(0);
+            value.SetMax((uint)Math.Max(PwmgrNative.PwmgrInterface_GetSize(brightness), 1) - 1);
+            value.SetUint("");
+        }
+
         public override bool IsCapable()
         {
             return isCapable;

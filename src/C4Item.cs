@@ -15,6 +15,16 @@ namespace Evritra.PowerManager.PWMUICtl
         private ValueWithIndex valueAC;
         private ValueWithIndex valueDC;
 
+        public C4Item()
+        {
+            res = new Resource();
+            valueAC = new ValueWithIndex();
+            valueDC = new ValueWithIndex();
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("C4")) == 1;
+            CreateValueAC();
+            CreateValueDC();
+        }
+
         /// <summary>
         /// The AC and DC lists use the same values and strings (371 for disabled, 372 for enabled).
         /// Change them together.

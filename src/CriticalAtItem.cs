@@ -12,6 +12,13 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithRange value;
 
+        public CriticalAtItem()
+        {
+            value = new ValueWithRange();
+            CheckCapability();
+            CreateValue();
+        }
+
         /// <summary>
         /// Every instance reports itself capable.
         /// </summary>

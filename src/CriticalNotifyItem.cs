@@ -13,6 +13,14 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithIndex value;
 
+        public CriticalNotifyItem()
+        {
+            res = new Resource();
+            value = new ValueWithIndex();
+            CheckCapability();
+            CreateValue();
+        }
+
         /// <summary>
         /// Every instance reports itself capable.
         /// </summary>

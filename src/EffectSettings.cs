@@ -1,6 +1,7 @@
 namespace Evritra.PowerManager.PWMUICtl {
     using System;
     using Evritra.PowerManager.PWMDllLib;
+    using Evritra.PowerManager.PWM_MI;
 
     /// <summary>
     /// this class provides settings about effects to be previewed, the user can change the power manager  
@@ -9,8 +10,7 @@ namespace Evritra.PowerManager.PWMUICtl {
     public class EffectSettings : IDisposable
     {
         /// <summary>
-        /// Every effect level starts at zero and no shown code assigns it, so each getter below
-        /// returns 0 until something sets these fields.
+        /// Every effect level starts at zero; Refresh computes them from a plan's record.
         /// </summary>
         uint performanceAC = 0;
         uint performanceDC = 0;
@@ -20,6 +20,12 @@ namespace Evritra.PowerManager.PWMUICtl {
         uint fanSoundLevelDC    = 0;
         uint powerUsageAC       = 0;
         uint powerUsageDC       = 0;
+        uint cpuSpeedAC;
+        uint cpuSpeedDC;
+        uint brightnessAC;
+        uint brightnessDC;
+        uint coolingAC;
+        uint coolingDC;
 
         /// <summary>
         /// constructor of class EffectSettings, initialize all member variyables
@@ -29,12 +35,41 @@ namespace Evritra.PowerManager.PWMUICtl {
         }
 
         /// <summary>
-        /// Empty body; it has no callers here, so previewing settings does not change any effect
-        /// value yet.
+        /// Reads the CPU speed, brightness and cooling scheme, AC and DC, from the plan's record and
+        /// computes the effect levels from them.
+        /// </summary>
+        internal unsafe void Refresh(_POWERSCHEME_ITEM_IBM* item)
+        {
+            cpuSpeedAC = *(uint*)((byte*)item + 700);
+            cpuSpeedDC = *(uint*)((byte*)item + 704);
+            brightnessAC = *(uint*)((byte*)item + 692);
+            brightnessDC = *(uint*)((byte*)item + 696);
+            coolingAC = *(uint*)((byte*)item + 708);
+            coolingDC = *(uint*)((byte*)item + 712);
+            CalculateEffects();
+        }
+
+        /// <summary>
+        /// Performance goes from 4 (Highest CPU speed) down to 1 (Lowest), 0 when undefined. The
+        /// system temperature and the fan sound level are one above it; minimizing the temperature
+        /// trades a degree of temperature for fan sound, minimizing the fan speed the other way round.
+        /// Power usage is performance plus the brightness level.
         /// </summary>
         private void CalculateEffects()
         {
+            Calculate(cpuSpeedAC, brightnessAC, coolingAC, out performanceAC, out systemTempratureAC, out fanSoundLevelAC, out powerUsageAC);
+            Calculate(cpuSpeedDC, brightnessDC, coolingDC, out performanceDC, out systemTempratureDC, out fanSoundLevelDC, out powerUsageDC);
+        }
 
+        private static void Calculate(uint cpuSpeed, uint brightness, uint cooling, out uint performance,
+            out uint temperature, out uint fanSound, out uint powerUsage)
+        {
+            performance = (cpuSpeed >= 1 && cpuSpeed <= 4) ? 5 - cpuSpeed : 0;
+            uint cooler = (cooling == (uint)OptiSchemeItem.SettableValue.MinimizeTemperature) ? 1u : 0u;
+            uint quieter = (cooling == (uint)OptiSchemeItem.SettableValue.MinimizeFanSpeed) ? 1u : 0u;
+            temperature = performance + 1 + quieter - cooler;
+            fanSound = performance + 1 + cooler - quieter;
+            powerUsage = performance + brightness;
         }
 
         /// <summary>

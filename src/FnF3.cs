@@ -23,6 +23,27 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private Action myAction;
 
+        /// <summary>
+        /// Reads capability and action from the host.
+        /// </summary>
+        internal void Refresh()
+        {
+            DeviceSwitch device = PwmgrNative.theDevice("FnF3");
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
+            myAction = (Action)PwmgrNative.PwmgrInterface_GetValue(device);
+        }
+
+        /// <summary>
+        /// Sends nothing when the item is not capable.
+        /// </summary>
+        internal void Apply()
+        {
+            if (isCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("FnF3"), (uint)myAction);
+            }
+        }
+
         public Action MyAction
         {
             get { return myAction; }

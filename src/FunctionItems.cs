@@ -13,6 +13,14 @@ namespace Evritra.PowerManager.PWMUICtl
 		private bool isCapable;
 		private ValueWithIndex value;
 
+		public UndockActionItem()
+		{
+			res = new Resource();
+			value = new ValueWithIndex();
+			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("UndockAction")) == 1;
+			CreateValue();
+		}
+
 		private unsafe void CreateValue()
 		{
 			uint startIndex = 0;
@@ -79,6 +87,14 @@ namespace Evritra.PowerManager.PWMUICtl
 		private bool isCapable;
 		private ValueWithIndex value;
 
+		public CDROMSpeedItem()
+		{
+			res = new Resource();
+			value = new ValueWithIndex();
+			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("CDROMSpeed")) == 1;
+			CreateValue();
+		}
+
 		private unsafe void CreateValue()
 		{
 			uint startIndex = 0;
@@ -139,6 +155,14 @@ namespace Evritra.PowerManager.PWMUICtl
 		private Resource res;
 		private bool isCapable;
 		private ValueWithIndex value;
+
+		public CPUItem()
+		{
+			res = new Resource();
+			value = new ValueWithIndex();
+			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("CPU")) == 1;
+			CreateValue();
+		}
 
 		private unsafe void CreateValue()
 		{
@@ -201,6 +225,14 @@ namespace Evritra.PowerManager.PWMUICtl
 		private Resource res;
 		private bool isCapable;
 		private ValueWithIndex value;
+
+		public PCIBusItem()
+		{
+			res = new Resource();
+			value = new ValueWithIndex();
+			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("PCIBus")) == 1;
+			CreateValue();
+		}
 
 		private unsafe void CreateValue()
 		{

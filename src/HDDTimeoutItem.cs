@@ -31,6 +31,16 @@ namespace Evritra.PowerManager.PWMUICtl
         private ValueWithIndex valueAC;
         private ValueWithIndex valueDC;
 
+        public HDDTimeoutItem()
+        {
+            res = new Resource();
+            valueAC = new ValueWithIndex();
+            valueDC = new ValueWithIndex();
+            CheckCapability();
+            CreateValueAC();
+            CreateValueDC();
+        }
+
         /// <summary>
         /// Always marks the item as capable.
         /// </summary>

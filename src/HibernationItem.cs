@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
@@ -20,6 +21,38 @@ namespace Evritra.PowerManager.PWMUICtl
         private ulong fileSize;
         private bool hiberFileCreated;
 
+        public HibernationItem()
+        {
+            res = new Resource();
+        }
+
+        /// <summary>
+        /// Reads capability and value from the host.
+        /// </summary>
+        internal void Refresh()
+        {
+            DeviceSwitch device = PwmgrNative.theDevice("Hibernation");
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
+            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
+            fileSize = PwmgrNative.PwmgrInterface_GetSize(device);
+            hiberFileCreated = fileSize != 0;
+            DriveInfo drive = new DriveInfo(Path.GetPathRoot(RuntimeEnvironment.GetRuntimeDirectory()));
+            rootPath = drive.RootDirectory.FullName;
+            driveSize = (ulong)drive.TotalSize;
+            freeSize = (ulong)drive.AvailableFreeSpace;
+        }
+
+        /// <summary>
+        /// Sends nothing when the item is not capable.
+        /// </summary>
+        internal void Apply()
+        {
+            if (isCapable)
+            {
+                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("Hibernation"), (uint)(isChecked ? 1 : 0));
+            }
+        }
+
         public bool IsChecked
         {
             [return: MarshalAs(UnmanagedType.U1)]
@@ -32,6 +65,12 @@ namespace Evritra.PowerManager.PWMUICtl
         public override bool IsCapable()
         {
             return isCapable;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool CanAccess()
+        {
+            return true;
         }
 
         /// <summary>

@@ -13,6 +13,24 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private bool isChecked;
 
+		internal void Refresh()
+		{
+			DeviceSwitch mode = PwmgrNative.theDevice("LongBatteryHealthMode");
+			isCapable = PwmgrNative.PwmgrInterface_IsCapable(mode) == 1;
+			isChecked = PwmgrNative.PwmgrInterface_GetValue(mode) != 0;
+		}
+
+		/// <summary>
+		/// Writes IsChecked to the host when capable.
+		/// </summary>
+		internal void Apply()
+		{
+			if (isCapable)
+			{
+				PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("LongBatteryHealthMode"), (uint)(isChecked ? 1 : 0));
+			}
+		}
+
 		public bool IsChecked
 		{
 			[return: MarshalAs(UnmanagedType.U1)]

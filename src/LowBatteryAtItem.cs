@@ -11,6 +11,13 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithRange value;
 
+        public LowBatteryAtItem()
+        {
+            value = new ValueWithRange();
+            CheckCapability();
+            CreateValue();
+        }
+
         /// <summary>
         /// Every instance reports itself capable.
         /// </summary>

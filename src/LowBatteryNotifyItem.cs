@@ -12,6 +12,14 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithIndex value;
 
+        public LowBatteryNotifyItem()
+        {
+            res = new Resource();
+            value = new ValueWithIndex();
+            CheckCapability();
+            CreateValue();
+        }
+
         /// <summary>
         /// Every instance reports itself capable.
         /// </summary>

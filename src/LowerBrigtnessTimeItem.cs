@@ -24,6 +24,16 @@ namespace Evritra.PowerManager.PWMUICtl
         private ValueWithIndex valueAC;
         private ValueWithIndex valueDC;
 
+        public LowerBrigtnessTimeItem()
+        {
+            res = new Resource();
+            valueAC = new ValueWithIndex();
+            valueDC = new ValueWithIndex();
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LowerBrightness")) == 1;
+            CreateValueAC();
+            CreateValueDC();
+        }
+
         /// <summary>
         /// The AC list has only one choice, Never.
         /// </summary>

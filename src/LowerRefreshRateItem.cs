@@ -11,6 +11,23 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithIndex value;
 
+        public LowerRefreshRateItem()
+        {
+            res = new Resource();
+            value = new ValueWithIndex();
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LowerRefreshRate")) == 1;
+            CreateValue();
+        }
+
+        /// <summary>
+        /// Off (0) and on (1), with the disabled and enabled texts 371 and 372.
+        /// </summary>
+        private void CreateValue()
+        {
+            value.Add(0u, res.LoadStringW(371));
+            value.Add(1u, res.LoadStringW(372));
+        }
+
         private ValueWithIndex GetSettableValue()
         {
             return value;

@@ -25,6 +25,16 @@ namespace Evritra.PowerManager.PWMUICtl
         private ValueWithIndex valueAC;
         private ValueWithIndex valueDC;
 
+        public LowerRefreshRateTimeItem()
+        {
+            res = new Resource();
+            valueAC = new ValueWithIndex();
+            valueDC = new ValueWithIndex();
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LowerRefreshRate")) == 1;
+            CreateValueAC();
+            CreateValueDC();
+        }
+
         /// <summary>
         /// The AC list has only one choice, Never.
         /// </summary>

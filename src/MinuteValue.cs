@@ -75,8 +75,8 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public override uint GetMax()
 		{
-			// Unlike GetMin this returns seconds as stored, not minutes.
-			return MAX;
+			// MAX is stored in seconds; like GetMin this returns minutes.
+			return MAX / 60u;
 		}
 
 		public override void SetMin(uint value)

@@ -23,6 +23,31 @@ namespace Evritra.PowerManager.PWMUICtl
         private ValueWithIndex valueOptiSchemeDC;
         private ValueWithIndex valueFanSpeed;
 
+        public OptiSchemeItem()
+        {
+            res = new Resource();
+            valueOptiSchemeAC = new ValueWithIndex();
+            valueOptiSchemeDC = new ValueWithIndex();
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("OptiScheme")) == 1;
+            CreateValue(valueOptiSchemeAC);
+            CreateValue(valueOptiSchemeDC);
+        }
+
+        /// <summary>
+        /// The schemes 1 to 4 with texts 550 to 553, then AdvancedAtm (554) when it can be changed.
+        /// </summary>
+        private void CreateValue(ValueWithIndex value)
+        {
+            for (uint scheme = (uint)SettableValue.MaximizePerformance; scheme <= (uint)SettableValue.MinimizeTemperature; scheme++)
+            {
+                value.Add(scheme, res.LoadStringW(549 + scheme));
+            }
+            if (AdvancedATMIsCapable())
+            {
+                value.Add((uint)SettableValue.AdvancedAtm, res.LoadStringW(554));
+            }
+        }
+
         public override bool IsCapable()
         {
             return isCapable;
@@ -31,6 +56,16 @@ namespace Evritra.PowerManager.PWMUICtl
         public override bool CanAccess()
         {
             return true;
+        }
+
+        public override ValueWithIndex GetSettableValueAC()
+        {
+            return valueOptiSchemeAC;
+        }
+
+        public override ValueWithIndex GetSettableValueDC()
+        {
+            return valueOptiSchemeDC;
         }
 
         /// <summary>

@@ -524,8 +524,22 @@ namespace Evritra.PowerManager.PWMUICtl
 
 	public sealed class ThinkPadDefaultPlan : PowerPlan
 	{
-		public ThinkPadDefaultPlan()
+		/// <summary>
+		/// Filled from the host's record of the predefined plan of section 0.
+		/// </summary>
+		public unsafe ThinkPadDefaultPlan()
 		{
+			using (PowerPlanInformer informer = new PowerPlanInformer())
+			{
+				for (uint i = 0; i < informer.GetCount(); i++)
+				{
+					if (informer.GetPlan(i).SectionNumberOfPredefined == 0)
+					{
+						informer.GetPlan(i).Apply(item);
+						UpdateInternalData();
+					}
+				}
+			}
 		}
 
 		/// <summary>

@@ -19,16 +19,14 @@ namespace Evritra.PowerManager.PWMUICtl
         /// <param name="showAll">if true, show dialog with options of all Resumes on S5</param>
         public void ShowSettingDialog(bool showAll)
         {
-            // Throws NullReferenceException if res was never assigned, since nothing shown sets
-            // it.
             res.ShowRapidResumeDialog(showAll);
         }
 
         #region IDisposable
         protected virtual void Dispose(bool p)
         {
-            // Only one branch ever runs: disposing frees managed state, and the finalizer path
-            // frees unmanaged state. Dispose() therefore never calls ReleaseUnmanaged.
+            // Disposing frees managed state and, through ReleaseManaged, the unmanaged state; the
+            // finalizer path frees the unmanaged state only.
             if (p)
             {
                 ReleaseManaged();
@@ -42,8 +40,7 @@ namespace Evritra.PowerManager.PWMUICtl
         public void Dispose()
         {
             Dispose(true);
-            // This suppresses the finalizer, so after Dispose() the unmanaged release path is
-            // never reached.
+            // The unmanaged state is already released, so the finalizer is not needed.
             GC.SuppressFinalize(this);
         }
         #endregion

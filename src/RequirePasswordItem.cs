@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Evritra.PowerManager.PWM_MI;
 
 namespace Evritra.PowerManager.PWMUICtl
 {

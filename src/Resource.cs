@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
@@ -7,10 +9,52 @@ namespace Evritra.PowerManager.PWMUICtl
 	/// Dispose pattern with empty cleanup hooks; Dispose(true) followed by SuppressFinalize so
 	/// callers may dispose it like any other resource holder.
 	/// </summary>
-	public class Resource : IDisposable
+	public partial class Resource : IDisposable
 	{
+		/// <summary>
+		/// The string table (Strings.txt, "number text" a line), read once for all instances.
+		/// </summary>
+		private static Dictionary<uint, string> strings;
+
 		public Resource()
 		{
+		}
+
+		/// <summary>
+		/// The text with that number, "" when the table has none.
+		/// </summary>
+		public string LoadStringW(uint id)
+		{
+			if (strings == null)
+			{
+				Dictionary<uint, string> table = new Dictionary<uint, string>();
+				using (StreamReader reader = new StreamReader(typeof(Resource).Assembly.GetManifestResourceStream("Strings.txt")))
+				{
+					string line;
+					while ((line = reader.ReadLine()) != null)
+					{
+						int space = line.IndexOf(' ');
+						if (space > 0)
+							table[uint.Parse(line.Substring(0, space))] = line.Substring(space + 1);
+					}
+				}
+				strings = table;
+			}
+			string text;
+			return strings.TryGetValue(id, out text) ? text : "";
+		}
+
+		public string Format(uint id, params object[] args)
+		{
+			return string.Format(LoadStringW(id), args);
+		}
+
+		/// <summary>
+		/// Windows XP (5.1) or later, as the host reports the system.
+		/// </summary>
+		internal bool IsWindowsXPOrLater()
+		{
+			return NativeMethods.GetWindowsVersion() >= new Version(5, 1);
 		}
 
 		private void Destroy()

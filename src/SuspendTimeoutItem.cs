@@ -34,6 +34,14 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithIndex value;
 
+        public SuspendTimeoutItem()
+        {
+            res = new Resource();
+            value = new ValueWithIndex();
+            CheckCapability();
+            CreateValue();
+        }
+
         /// <summary>
         /// Every instance reports itself capable. No hardware or policy check is made here.
         /// </summary>

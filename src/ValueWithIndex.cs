@@ -16,6 +16,12 @@ namespace Evritra.PowerManager.PWMUICtl
 		private List<uint> settingValues;
 		private List<string> texts;
 
+		public ValueWithIndex()
+		{
+			settingValues = new List<uint>();
+			texts = new List<string>();
+		}
+
 		private void Destroy()
 		{
 			Release();

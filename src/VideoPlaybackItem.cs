@@ -11,6 +11,12 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private bool isChecked;
 
+        internal unsafe void Refresh()
+        {
+            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theVideoPlayback()) == 1;
+            isChecked = PwmgrNative.PwmgrInterface_GetValue(PwmgrNative.theVideoPlayback()) != 0;
+        }
+
         /// <summary>
         /// Sends nothing when the item is not capable. The bool is passed as the uint 1 or 0.
         /// </summary>

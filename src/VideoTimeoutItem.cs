@@ -29,6 +29,14 @@ namespace Evritra.PowerManager.PWMUICtl
         private bool isCapable;
         private ValueWithIndex value;
 
+        public VideoTimeoutItem()
+        {
+            res = new Resource();
+            value = new ValueWithIndex();
+            CheckCapability();
+            CreateValue();
+        }
+
         /// <summary>
         /// Always marks the item as capable.
         /// </summary>
