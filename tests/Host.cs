@@ -58,7 +58,8 @@ namespace PWMUICtl.Tests
 			Timer timer = new Timer { Interval = 50 };
 			timer.Tick += (sender, e) =>
 			{
-				Form form = Form.ActiveForm;
+				FormCollection open = Application.OpenForms;
+				Form form = open.Count == 0 ? null : open[open.Count - 1];
 				if (form == null || !form.Modal)
 					return;
 				timer.Stop();
