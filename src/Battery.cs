@@ -136,7 +136,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			this.current = this.res.Format(609u, *(int*)(s + 12));
 			this.voltage = this.res.Format(610u, *(int*)(s + 16) / 1000.0);
 			this.wattage = this.res.Format(608u, (long)*(int*)(s + 16) * *(int*)(s + 12) / 1000);
-			this.temperature = this.res.Format(611u, (*(int*)(s + 20) - 2731.5) / 10.0);
+			this.temperature = this.res.Format(611u, (*(int*)(s + 20) - 2731) / 10.0);
 			this.cycleCount = (*(int*)(s + 24)).ToString();
 			this.designVoltage = this.res.Format(610u, *(int*)(s + 28) / 1000.0);
 			this.manufactureDate = this.GetDate(*(int*)(s + 32));

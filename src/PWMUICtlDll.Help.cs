@@ -11,7 +11,8 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public unsafe IntPtr ShowHelpFile(string topic)
         {
-            string path = Path.Combine(Path.GetDirectoryName(typeof(PWMUICtlDll).Assembly.Location), "PWMUICtl.htm");
+            string library = new Uri(typeof(PWMUICtlDll).Assembly.CodeBase).LocalPath;
+            string path = Path.Combine(Path.GetDirectoryName(library), "PWMUICtl.htm");
             if (topic.Length != 0)
             {
                 path += "::" + topic;

@@ -188,10 +188,11 @@ namespace Evritra.PowerManager.PWMUICtl
 		}
 
 		/// <summary>The battery status thread object (72 bytes: thread id at 48, stop flag at 68);
-		/// started on first use and again after it has ended.</summary>
+		/// started on first use and again once it has been told to stop. A stopped thread's object
+		/// stays allocated, as a caller may still hold it.</summary>
 		public static CWinThread* theBatteryStatusThread()
 		{
-			if (statusThreadData == null)
+			if (statusThreadData == null || *(int*)((byte*)statusThreadData + 68) != 0)
 			{
 				CWinThread* data = (CWinThread*)Zeroed(72);
 				data->RuntimeClass = batteryStatusThreadClass;
@@ -224,8 +225,6 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			BlockingCollection<uint> ended;
 			queues.TryRemove((uint)data->m_nThreadID, out ended);
-			statusThreadData = null;
-			Marshal.FreeHGlobal((IntPtr)data);
 		}
 
 		public static int PostThreadMessageW(uint threadId, uint message, uint wParam, int lParam)
