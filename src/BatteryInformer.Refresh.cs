@@ -17,7 +17,6 @@ namespace Evritra.PowerManager.PWMUICtl
 			remainingPercent = new BatteryRemainingPercent(BatteryNo.total);
 			status = new BatteryStatus(BatteryNo.total);
 			longBatteryHealthMode = new LongBatteryHealthModeItem();
-			selectBattery = BatteryNo.total;
 			timerElapse = TIMER_ELAPSE;
 			pwrmgrThreadData = NativeMethods.theBatteryStatusThread();
 			Refresh();

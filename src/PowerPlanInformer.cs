@@ -84,10 +84,19 @@ namespace Evritra.PowerManager.PWMUICtl
 			schemeItems = null;
 		}
 
-		protected virtual void Dispose(bool disposing)
+		/// <summary>
+		/// The finalizer frees only the records; the plans finalize themselves.
+		/// </summary>
+		protected virtual unsafe void Dispose(bool disposing)
 		{
-			if (plans != null)
+			if (disposing)
+			{
 				FreePlans();
+			}
+			else
+			{
+				Marshal.FreeHGlobal((IntPtr)schemeItems);
+			}
 		}
 	}
 }
