@@ -10,12 +10,12 @@ namespace PWMUICtl.Tests
 		public GlobalTests()
 		{
 			PwmMI.GlobalPolicy = new _GLOBAL_POWER_POLICY();
-			*Host.Policy(172) = 4;          // password on resume
-			*Host.Policy(100) = 1;          // low battery alarm on
-			*Host.Policy(104) = 10;
-			*Host.Policy(108) = 4;          // hibernate
-			*Host.Policy(116) = 0x10001;    // notify with a message, other event bits kept
-			*Host.Policy(52) = 2;           // lid close: sleep
+			Host.SetPolicy(172, 4);          // password on resume
+			Host.SetPolicy(100, 1);          // low battery alarm on
+			Host.SetPolicy(104, 10);
+			Host.SetPolicy(108, 4);          // hibernate
+			Host.SetPolicy(116, 0x10001);    // notify with a message, other event bits kept
+			Host.SetPolicy(52, 2);           // lid close: sleep
 		}
 
 		[Fact]
@@ -56,8 +56,8 @@ namespace PWMUICtl.Tests
 				Assert.Equal(10u, informer.MyGlobalAlarms.ValueOfLowBatteryAt);
 				Assert.False(informer.MyPowerManagementOptions.RequirePassword.IsChecked);
 			}
-			Assert.Equal(4u, *Host.Policy(64));
-			Assert.Equal(0x10002u, *Host.Policy(116));
+			Assert.Equal(4u, Host.Policy(64));
+			Assert.Equal(0x10002u, Host.Policy(116));
 		}
 
 		[Fact]

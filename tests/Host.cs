@@ -29,10 +29,16 @@ namespace PWMUICtl.Tests
 				field[i] = text[i];
 		}
 
-		public static uint* Policy(int offset)
+		public static uint Policy(int offset)
 		{
 			fixed (_GLOBAL_POWER_POLICY* gpp = &PwmMI.GlobalPolicy)
-				return (uint*)((byte*)gpp + offset);
+				return *(uint*)((byte*)gpp + offset);
+		}
+
+		public static void SetPolicy(int offset, uint value)
+		{
+			fixed (_GLOBAL_POWER_POLICY* gpp = &PwmMI.GlobalPolicy)
+				*(uint*)((byte*)gpp + offset) = value;
 		}
 
 		public static CPwrMgrBattery* Battery(uint no, int installed)
