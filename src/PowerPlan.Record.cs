@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
 using Evritra.PowerManager.PWM_MI;
@@ -6,6 +7,8 @@ namespace Evritra.PowerManager.PWMUICtl
 {
 	public partial class PowerPlan
 	{
+		private static List<string> predefinedPlans;
+
 		/// <summary>
 		/// Owns an empty record from AllocHGlobal; the plan is not valid until Fill reads one.
 		/// </summary>
@@ -57,20 +60,23 @@ namespace Evritra.PowerManager.PWMUICtl
 		}
 
 		/// <summary>
-		/// The line number of the name in the predefined plans (PredefinedPlans.txt).
+		/// The line number of the name in the predefined plans (PredefinedPlans.txt, read once).
 		/// </summary>
 		private uint GetScetionNoOfPredefinedScheme(string name)
 		{
-			using (StreamReader reader = new StreamReader(typeof(PowerPlan).Assembly.GetManifestResourceStream("PredefinedPlans.txt")))
+			if (predefinedPlans == null)
 			{
-				string line;
-				for (uint section = 0; (line = reader.ReadLine()) != null; section++)
+				List<string> names = new List<string>();
+				using (StreamReader reader = new StreamReader(typeof(PowerPlan).Assembly.GetManifestResourceStream("PredefinedPlans.txt")))
 				{
-					if (line == name)
-						return section;
+					string line;
+					while ((line = reader.ReadLine()) != null)
+						names.Add(line);
 				}
+				predefinedPlans = names;
 			}
-			return INVALID_SECTION_NO;
+			int section = predefinedPlans.IndexOf(name);
+			return section < 0 ? INVALID_SECTION_NO : (uint)section;
 		}
 	}
 }
