@@ -16,9 +16,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Refresh()
         {
-            DeviceSwitch device = PwmgrNative.theDevice("AlwaysOnUSB");
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
-            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
+            ReadSwitch("AlwaysOnUSB", out isCapable, out isChecked);
         }
 
         /// <summary>
@@ -26,10 +24,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Apply()
         {
-            if (isCapable)
-            {
-                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("AlwaysOnUSB"), (uint)(isChecked ? 1 : 0));
-            }
+            WriteSwitch("AlwaysOnUSB", isCapable, isChecked);
         }
 
         /// <summary>

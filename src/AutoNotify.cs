@@ -16,9 +16,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Refresh()
         {
-            DeviceSwitch device = PwmgrNative.theDevice("AutoNotify");
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
-            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
+            ReadSwitch("AutoNotify", out isCapable, out isChecked);
         }
 
         /// <summary>
@@ -26,10 +24,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Apply()
         {
-            if (isCapable)
-            {
-                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("AutoNotify"), (uint)(isChecked ? 1 : 0));
-            }
+            WriteSwitch("AutoNotify", isCapable, isChecked);
         }
 
         public bool IsChecked

@@ -18,7 +18,7 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             res = new Resource();
             value = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("AutoOdd")) == 1;
+            isCapable = IsHostCapable("AutoOdd");
             CreateValue();
         }
 

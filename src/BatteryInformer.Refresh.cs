@@ -27,7 +27,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			DeviceSwitch maintenance = PwmgrNative.theDevice("BatteryMaintenance");
 			batteryMaintenaceIsCapable = PwmgrNative.PwmgrInterface_IsCapable(maintenance) == 1;
 			batteryMaintenaceIsEnable = PwmgrNative.PwmgrInterface_IsEnabled(maintenance) == 1;
-			learnAboutBatteryIsCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LearnAboutBattery")) == 1;
+			learnAboutBatteryIsCapable = SettingItem.IsHostCapable("LearnAboutBattery");
 		}
 
 		/// <summary>

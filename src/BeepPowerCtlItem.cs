@@ -19,13 +19,9 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Refresh()
         {
-            DeviceSwitch device = PwmgrNative.theDevice("Beep");
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
-            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
-            isEnabled = PwmgrNative.PwmgrInterface_IsEnabled(device) == 1;
-            DeviceSwitch lidCloseBeep = PwmgrNative.theDevice("LidCloseBeep");
-            lidCloseBeepIsCapable = PwmgrNative.PwmgrInterface_IsCapable(lidCloseBeep) == 1;
-            lidCloseBeepIsChecked = PwmgrNative.PwmgrInterface_GetValue(lidCloseBeep) != 0;
+            ReadSwitch("Beep", out isCapable, out isChecked);
+            isEnabled = PwmgrNative.PwmgrInterface_IsEnabled(PwmgrNative.theDevice("Beep")) == 1;
+            ReadSwitch("LidCloseBeep", out lidCloseBeepIsCapable, out lidCloseBeepIsChecked);
         }
 
         /// <summary>
@@ -33,14 +29,8 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Apply()
         {
-            if (isCapable)
-            {
-                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("Beep"), (uint)(isChecked ? 1 : 0));
-            }
-            if (lidCloseBeepIsCapable)
-            {
-                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("LidCloseBeep"), (uint)(lidCloseBeepIsChecked ? 1 : 0));
-            }
+            WriteSwitch("Beep", isCapable, isChecked);
+            WriteSwitch("LidCloseBeep", lidCloseBeepIsCapable, lidCloseBeepIsChecked);
         }
 
         /// <summary>

@@ -16,10 +16,9 @@ namespace Evritra.PowerManager.PWMUICtl
         public BrighenessItem()
         {
             value = new ValueWithRange();
-            DeviceSwitch brightness = PwmgrNative.theDevice("Brightness");
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(brightness) == 1;
+            isCapable = IsHostCapable("Brightness");
             value.SetMin(0);
-            value.SetMax((uint)Math.Max(PwmgrNative.PwmgrInterface_GetSize(brightness), 1) - 1);
+            value.SetMax((uint)Math.Max(PwmgrNative.PwmgrInterface_GetSize(PwmgrNative.theDevice("Brightness")), 1) - 1);
             value.SetUint("");
         }
 

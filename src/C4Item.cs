@@ -20,7 +20,7 @@ namespace Evritra.PowerManager.PWMUICtl
             res = new Resource();
             valueAC = new ValueWithIndex();
             valueDC = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("C4")) == 1;
+            isCapable = IsHostCapable("C4");
             CreateValueAC();
             CreateValueDC();
         }

@@ -7,7 +7,7 @@ namespace Evritra.PowerManager.PWMUICtl
             res = new Resource();
             value2K = new ValueWithIndex();
             valueXP = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("CPUSpeed")) == 1;
+            isCapable = IsHostCapable("CPUSpeed");
             CreateValue2K();
             CreateValueXP();
         }

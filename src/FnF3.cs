@@ -28,9 +28,8 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Refresh()
         {
-            DeviceSwitch device = PwmgrNative.theDevice("FnF3");
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
-            myAction = (Action)PwmgrNative.PwmgrInterface_GetValue(device);
+            isCapable = IsHostCapable("FnF3");
+            myAction = (Action)PwmgrNative.PwmgrInterface_GetValue(PwmgrNative.theDevice("FnF3"));
         }
 
         /// <summary>

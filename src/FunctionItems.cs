@@ -17,7 +17,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			res = new Resource();
 			value = new ValueWithIndex();
-			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("UndockAction")) == 1;
+			isCapable = IsHostCapable("UndockAction");
 			CreateValue();
 		}
 
@@ -91,7 +91,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			res = new Resource();
 			value = new ValueWithIndex();
-			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("CDROMSpeed")) == 1;
+			isCapable = IsHostCapable("CDROMSpeed");
 			CreateValue();
 		}
 
@@ -160,7 +160,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			res = new Resource();
 			value = new ValueWithIndex();
-			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("CPU")) == 1;
+			isCapable = IsHostCapable("CPU");
 			CreateValue();
 		}
 
@@ -230,7 +230,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			res = new Resource();
 			value = new ValueWithIndex();
-			isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("PCIBus")) == 1;
+			isCapable = IsHostCapable("PCIBus");
 			CreateValue();
 		}
 

@@ -31,10 +31,8 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Refresh()
         {
-            DeviceSwitch device = PwmgrNative.theDevice("Hibernation");
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(device) == 1;
-            isChecked = PwmgrNative.PwmgrInterface_GetValue(device) != 0;
-            fileSize = PwmgrNative.PwmgrInterface_GetSize(device);
+            ReadSwitch("Hibernation", out isCapable, out isChecked);
+            fileSize = PwmgrNative.PwmgrInterface_GetSize(PwmgrNative.theDevice("Hibernation"));
             hiberFileCreated = fileSize != 0;
             DriveInfo drive = new DriveInfo(Path.GetPathRoot(RuntimeEnvironment.GetRuntimeDirectory()));
             rootPath = drive.RootDirectory.FullName;
@@ -47,10 +45,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         internal void Apply()
         {
-            if (isCapable)
-            {
-                PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("Hibernation"), (uint)(isChecked ? 1 : 0));
-            }
+            WriteSwitch("Hibernation", isCapable, isChecked);
         }
 
         public bool IsChecked

@@ -15,9 +15,7 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		internal void Refresh()
 		{
-			DeviceSwitch mode = PwmgrNative.theDevice("LongBatteryHealthMode");
-			isCapable = PwmgrNative.PwmgrInterface_IsCapable(mode) == 1;
-			isChecked = PwmgrNative.PwmgrInterface_GetValue(mode) != 0;
+			ReadSwitch("LongBatteryHealthMode", out isCapable, out isChecked);
 		}
 
 		/// <summary>
@@ -25,10 +23,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		/// </summary>
 		internal void Apply()
 		{
-			if (isCapable)
-			{
-				PwmgrNative.PwmgrInterface_SetValue(PwmgrNative.theDevice("LongBatteryHealthMode"), (uint)(isChecked ? 1 : 0));
-			}
+			WriteSwitch("LongBatteryHealthMode", isCapable, isChecked);
 		}
 
 		public bool IsChecked

@@ -29,7 +29,7 @@ namespace Evritra.PowerManager.PWMUICtl
             res = new Resource();
             valueAC = new ValueWithIndex();
             valueDC = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LowerBrightness")) == 1;
+            isCapable = IsHostCapable("LowerBrightness");
             CreateValueAC();
             CreateValueDC();
         }

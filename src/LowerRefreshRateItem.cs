@@ -15,7 +15,7 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             res = new Resource();
             value = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LowerRefreshRate")) == 1;
+            isCapable = IsHostCapable("LowerRefreshRate");
             CreateValue();
         }
 

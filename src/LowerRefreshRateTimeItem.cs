@@ -30,7 +30,7 @@ namespace Evritra.PowerManager.PWMUICtl
             res = new Resource();
             valueAC = new ValueWithIndex();
             valueDC = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("LowerRefreshRate")) == 1;
+            isCapable = IsHostCapable("LowerRefreshRate");
             CreateValueAC();
             CreateValueDC();
         }

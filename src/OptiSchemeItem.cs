@@ -28,7 +28,7 @@ namespace Evritra.PowerManager.PWMUICtl
             res = new Resource();
             valueOptiSchemeAC = new ValueWithIndex();
             valueOptiSchemeDC = new ValueWithIndex();
-            isCapable = PwmgrNative.PwmgrInterface_IsCapable(PwmgrNative.theDevice("OptiScheme")) == 1;
+            isCapable = IsHostCapable("OptiScheme");
             CreateValue(valueOptiSchemeAC);
             CreateValue(valueOptiSchemeDC);
         }
