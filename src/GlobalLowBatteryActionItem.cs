@@ -22,20 +22,9 @@ namespace Evritra.PowerManager.PWMUICtl
 		public GlobalLowBatteryActionItem()
 		{
 			res = new Resource();
-			value = new ValueWithIndex();
+			// The same actions as the critical-battery list.
+			value = new CriticalActionItem().GetSettableValueAC();
 			CheckCapability();
-			CreateValue();
-		}
-
-		/// <summary>
-		/// The same actions as the critical-battery list: values 1, 2, 4 and 8 with texts 500 to 503.
-		/// </summary>
-		private void CreateValue()
-		{
-			value.Add(1u, res.LoadStringW(500));
-			value.Add(2u, res.LoadStringW(501));
-			value.Add(4u, res.LoadStringW(502));
-			value.Add(8u, res.LoadStringW(503));
 		}
 
 		/// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Runtime.InteropServices;
 using Evritra.PowerManager.PWM_MI;
 
@@ -66,14 +65,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			if (predefinedPlans == null)
 			{
-				List<string> names = new List<string>();
-				using (StreamReader reader = new StreamReader(typeof(PowerPlan).Assembly.GetManifestResourceStream("PredefinedPlans.txt")))
-				{
-					string line;
-					while ((line = reader.ReadLine()) != null)
-						names.Add(line);
-				}
-				predefinedPlans = names;
+				predefinedPlans = Resource.ReadLines("PredefinedPlans.txt");
 			}
 			int section = predefinedPlans.IndexOf(name);
 			return section < 0 ? INVALID_SECTION_NO : (uint)section;

@@ -28,20 +28,31 @@ namespace Evritra.PowerManager.PWMUICtl
 			if (strings == null)
 			{
 				Dictionary<uint, string> table = new Dictionary<uint, string>();
-				using (StreamReader reader = new StreamReader(typeof(Resource).Assembly.GetManifestResourceStream("Strings.txt")))
+				foreach (string line in ReadLines("Strings.txt"))
 				{
-					string line;
-					while ((line = reader.ReadLine()) != null)
-					{
-						int space = line.IndexOf(' ');
-						if (space > 0)
-							table[uint.Parse(line.Substring(0, space))] = line.Substring(space + 1);
-					}
+					int space = line.IndexOf(' ');
+					if (space > 0)
+						table[uint.Parse(line.Substring(0, space))] = line.Substring(space + 1);
 				}
 				strings = table;
 			}
 			string text;
 			return strings.TryGetValue(id, out text) ? text : "";
+		}
+
+		/// <summary>
+		/// The lines of a data file embedded in the library.
+		/// </summary>
+		internal static List<string> ReadLines(string name)
+		{
+			List<string> lines = new List<string>();
+			using (StreamReader reader = new StreamReader(typeof(Resource).Assembly.GetManifestResourceStream(name)))
+			{
+				string line;
+				while ((line = reader.ReadLine()) != null)
+					lines.Add(line);
+			}
+			return lines;
 		}
 
 		public string Format(uint id, params object[] args)
