@@ -614,6 +614,8 @@ namespace Evritra.PowerManager.PWMUICtl
 					NativeMethods.delete((void*)ptr);
 				}
 				NativeMethods.delete((void*)sbs);
+				this.batteryScale = null;
+				this.sbs = null;
 				return;
 			}
 			Release();

@@ -501,7 +501,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		}
 
 		/// <summary>
-		/// Both branches free the same native block, so item has to be freed only once.
+		/// Both branches free the same native block; item is cleared so a second call frees nothing.
 		/// </summary>
 		protected virtual unsafe void Dispose(bool disposing)
 		{
@@ -513,6 +513,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			{
 				FreeItem();
 			}
+			item = null;
 		}
 
 		public void Dispose()

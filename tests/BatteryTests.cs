@@ -65,6 +65,8 @@ namespace PWMUICtl.Tests
 				Assert.Equal("", informer.MessageOfBattery);
 				informer.EndBatteryStatusUpdateThread();
 			}
+			using (Battery own = new Battery(BatteryNo.main))
+				own.Dispose();
 		}
 
 		[Fact]

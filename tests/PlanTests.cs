@@ -107,6 +107,7 @@ namespace PWMUICtl.Tests
 			{
 				Assert.True(plan.IsValid);
 				Assert.Equal(3u, plan.SchemeId);
+				plan.Dispose();
 			}
 		}
 
