@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -32,19 +31,15 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public bool IsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return isChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { isChecked = value; }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool IsCapable()
         {
             return isCapable;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool CanAccess()
         {
             return true;
@@ -53,7 +48,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// <summary>
         /// Only the public Dispose calls this, always with true.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        protected virtual void Dispose(bool p)
         {
             if (!p)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -480,7 +479,6 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public bool IsInstalled
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get { return this.isInstalled; }
 		}
 
@@ -603,7 +601,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		/// Frees the scale and the status buffer by hand when disposing, and through Release
 		/// otherwise; both paths do the same work.
 		/// </summary>
-		protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual unsafe void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -52,13 +51,11 @@ namespace Evritra.PowerManager.PWMUICtl
 			get { return this.myCondition; }
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool IsCapable()
 		{
 			return isCapable;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool CanAccess()
 		{
 			return true;
@@ -77,7 +74,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 

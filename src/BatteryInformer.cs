@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -181,19 +180,16 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public bool BatteryMaintenaceIsCapable
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get { return this.batteryMaintenaceIsCapable; }
 		}
 
 		public bool BatteryMaintenaceIsEnable
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get { return this.batteryMaintenaceIsEnable; }
 		}
 
 		public bool LearnAboutBatteryIsCapable
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get { return this.learnAboutBatteryIsCapable; }
 		}
 
@@ -207,7 +203,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			get { return this.messageOfBattery; }
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -49,13 +48,11 @@ namespace Evritra.PowerManager.PWMUICtl
 			get { return this.minutes; }
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool IsCapable()
 		{
 			return isCapable;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool CanAccess()
 		{
 			return true;
@@ -74,7 +71,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -39,9 +38,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public bool IsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return isChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { isChecked = value; }
         }
 
@@ -50,7 +47,6 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public bool IsEnabled
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return isEnabled; }
         }
 
@@ -59,25 +55,20 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public bool LidCloseBeepIsCapable
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return lidCloseBeepIsCapable; }
         }
 
         public bool LidCloseBeepIsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return lidCloseBeepIsChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { lidCloseBeepIsChecked = value; }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool IsCapable()
         {
             return isCapable;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool CanAccess()
         {
             return true;
@@ -86,7 +77,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// <summary>
         /// Only the public Dispose calls this, always with true.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        protected virtual void Dispose(bool p)
         {
             if (!p)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -45,13 +44,11 @@ namespace Evritra.PowerManager.PWMUICtl
             return value;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool IsCapable()
         {
             return isCapable;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool CanAccess()
         {
             return true;
@@ -73,7 +70,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// <summary>
         /// Only the public Dispose calls this, always with true.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        protected virtual void Dispose(bool p)
         {
             if (!p)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -65,51 +64,39 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public bool IsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return isChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { isChecked = value; }
         }
 
         public bool ShutDownIsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return shutDownIsChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { shutDownIsChecked = value; }
         }
 
         public bool LogOffIsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return logOffIsChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { logOffIsChecked = value; }
         }
 
         public bool ScreenLockIsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return screenLockIsChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { screenLockIsChecked = value; }
         }
 
         public bool ScreenSaverIsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return screenSaverIsChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { screenSaverIsChecked = value; }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool IsCapable()
         {
             return isCapable;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool CanAccess()
         {
             return true;
@@ -118,7 +105,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// <summary>
         /// Only the public Dispose calls this, always with true.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        protected virtual void Dispose(bool p)
         {
             if (!p)
             {

@@ -50,19 +50,15 @@ namespace Evritra.PowerManager.PWMUICtl
 
         public bool IsChecked
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get { return isChecked; }
-            [param: MarshalAs(UnmanagedType.U1)]
             set { isChecked = value; }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool IsCapable()
         {
             return isCapable;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public override bool CanAccess()
         {
             return true;
@@ -80,7 +76,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// <summary>
         /// Only the public Dispose calls this, always with true.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool p)
+        protected virtual void Dispose(bool p)
         {
             if (!p)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -28,18 +27,15 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public bool IsChecked
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get { return this.isChecked; }
-			[param: MarshalAs(UnmanagedType.U1)] set { this.isChecked = value; }
+			set { this.isChecked = value; }
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool IsCapable()
 		{
 			return isCapable;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public override bool CanAccess()
 		{
 			return true;
@@ -53,7 +49,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 		}
 

@@ -1,5 +1,3 @@
-using System.Runtime.InteropServices;
-
 namespace Evritra.PowerManager.PWMUICtl
 {
 	/// <summary>
@@ -55,12 +53,10 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public bool CanUse30Seconds
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
 				return canUse30Seconds;
 			}
-			[param: MarshalAs(UnmanagedType.U1)]
 			set
 			{
 				canUse30Seconds = value;
@@ -166,7 +162,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			return string.Format("{0} {1}", value, text);
 		}
 
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -33,25 +32,21 @@ namespace Evritra.PowerManager.PWMUICtl
 			settingValue = value;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsDoNothing()
 		{
 			return (settingValue == 1u);
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsSleep()
 		{
 			return (settingValue == 2u);
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsHibernate()
 		{
 			return (settingValue == 4u);
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsShutDown()
 		{
 			// Both 8 and 128 count as shutdown, so a value read back as 128 still reports
@@ -64,7 +59,6 @@ namespace Evritra.PowerManager.PWMUICtl
 			return true;
 		}
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public bool IsAskMeWhatToDo()
 		{
 			return (settingValue == 16u);
@@ -93,7 +87,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			return 16u;
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

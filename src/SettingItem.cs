@@ -1,5 +1,3 @@
-using System.Runtime.InteropServices;
-
 namespace Evritra.PowerManager.PWMUICtl
 {
 	/// <summary>
@@ -7,10 +5,8 @@ namespace Evritra.PowerManager.PWMUICtl
 	/// </summary>
 	public abstract class SettingItem
 	{
-		[return: MarshalAs(UnmanagedType.U1)]
 		public abstract bool IsCapable();
 
-		[return: MarshalAs(UnmanagedType.U1)]
 		public abstract bool CanAccess();
 
 		public SettingItem()

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Evritra.PowerManager.PWMUICtl
 {
@@ -78,7 +77,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			return string.Format("{0} {1}", value, unit);
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing)
 			{
