@@ -103,20 +103,8 @@ namespace Evritra.PowerManager.PWMUICtl
             return value;
         }
 
-        /// <summary>
-        /// Only the public Dispose calls this, always with true.
-        /// </summary>
-        protected virtual void Dispose(bool p)
+        protected virtual void Dispose(bool disposing)
         {
-            if (!p)
-            {
-                try
-                {
-                }
-                finally
-                {
-                }
-            }
         }
 
         public void Dispose()

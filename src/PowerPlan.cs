@@ -543,33 +543,9 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 		}
 
-		/// <summary>
-		/// The empty try with base.Dispose in finally makes the base dispose run even if code is
-		/// later added to the try.
-		/// </summary>
 		protected sealed override void Dispose(bool disposing)
 		{
-			// Finialize our ancestor
-			if (disposing)
-			{
-				try
-				{
-				}
-				finally
-				{
-					base.Dispose(true);
-				}
-			}
-			else
-			{
-				try
-				{
-				}
-				finally
-				{
-					base.Dispose(false);
-				}
-			}
+			base.Dispose(disposing);
 		}
 	}
 
@@ -577,27 +553,7 @@ namespace Evritra.PowerManager.PWMUICtl
 	{
 		protected sealed override void Dispose(bool disposing)
 		{
-			// Finialize our ancestor
-			if (disposing)
-			{
-				try
-				{
-				}
-				finally
-				{
-					base.Dispose(true);
-				}
-			}
-			else
-			{
-				try
-				{
-				}
-				finally
-				{
-					base.Dispose(false);
-				}
-			}
+			base.Dispose(disposing);
 		}
 	}
 }

@@ -102,21 +102,8 @@ namespace Evritra.PowerManager.PWMUICtl
             return value;
         }
 
-        /// <summary>
-        /// Only the public Dispose calls this, always with true, so the false branch is not taken
-        /// from here.
-        /// </summary>
-        protected virtual void Dispose(bool p)
+        protected virtual void Dispose(bool disposing)
         {
-            if (!p)
-            {
-                try
-                {
-                }
-                finally
-                {
-                }
-            }
         }
 
         /// <summary>
