@@ -23,7 +23,7 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private unsafe _SMART_BATTERY_STATUS* sbs;
 
-		private string invalidStirng;
+		private string invalidString;
 
 		private string titleMessage;
 
@@ -102,7 +102,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			this.completionTime = new BatteryCompletionTime(batteryNo);
 			this.remainingPercent = new BatteryRemainingPercent(batteryNo);
 			this.status = new BatteryStatus(batteryNo);
-			this.invalidStirng = this.res.LoadStringW(600u);
+			this.invalidString = this.res.LoadStringW(600u);
 			// 601 for the main battery, 602 for the second.
 			this.titleMessage = this.res.LoadStringW(600u + (uint)batteryNo);
 			this.invitation1Message = this.titleMessage + this.res.LoadStringW(603u);
@@ -124,7 +124,7 @@ namespace Evritra.PowerManager.PWMUICtl
 				this.remainingCapacity = this.fullChargeCapacity = this.designCapacity = this.wattage = this.current =
 					this.voltage = this.temperature = this.cycleCount = this.manufactureName = this.manufactureDate =
 					this.firstUsedDate = this.serialNumber = this.barCodingNumber = this.deviceName = this.designVoltage =
-					this.deviceChemistry = this.lastGaugeReset = this.reconditioningDate = this.invalidStirng;
+					this.deviceChemistry = this.lastGaugeReset = this.reconditioningDate = this.invalidString;
 				return;
 			}
 			NativeMethods.GetSmartBatteryStatus(this.myBattery, this.sbs);
@@ -156,7 +156,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			if (date == 0)
 			{
-				return this.invalidStirng;
+				return this.invalidString;
 			}
 			return this.res.Format(615u, new DateTime(1980 + (date >> 9), date >> 5 & 15, date & 31));
 		}
@@ -171,7 +171,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			{
 				length++;
 			}
-			return length == 0 ? this.invalidStirng : new string(text, 0, length);
+			return length == 0 ? this.invalidString : new string(text, 0, length);
 		}
 
 		/// <summary>
@@ -216,7 +216,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		private unsafe void SetDeviceChemistry()
 		{
 			// Stays the invalid text unless the presence flag in the status block is set.
-			this.deviceChemistry = this.invalidStirng;
+			this.deviceChemistry = this.invalidString;
 			_SMART_BATTERY_STATUS* ptr = this.sbs;
 			if (*(int*)((byte*)ptr + 120) != 0)
 			{

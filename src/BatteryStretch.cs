@@ -92,23 +92,20 @@ namespace Evritra.PowerManager.PWMUICtl
             }
             else
             {
-                uint seconds;
                 uint minutes;
                 uint hours;
 
-                // The raw value is split by 60 into a leading part and a remainder. For example,
-                // 135 gives 2 and 15, shown as "2:15". A value of 45 gives 0 and 45, shown as
-                // "45".
+                // The estimate in minutes is split into hours and minutes. For example, 135 gives
+                // 2 and 15, shown as "2:15". A value of 45 gives 0 and 45, shown as "45".
                 uint time = PWMUICtl.theExtremeBatteryLife().estimateTime();
                 hours = time / 60;
-                minutes = hours;
-                seconds = (time - (hours * 60));
+                minutes = time - hours * 60;
 
-                // When the leading part is 0, only the remainder is shown. Unit 714 is used for
-                // values up to 1, and 715 for larger ones.
+                // When there are no hours, only the minutes are shown. Unit 714 (minute) is used
+                // for values up to 1, and 715 (minutes) for larger ones.
                 if (hours == 0)
                 {
-                    if (seconds <= 1)
+                    if (minutes <= 1)
                     {
                         estimateTimeUnit = res.LoadStringW(714);
                     }
@@ -117,13 +114,12 @@ namespace Evritra.PowerManager.PWMUICtl
                         estimateTimeUnit = res.LoadStringW(715);
                     }
 
-                    estimateTime = seconds.ToString();
+                    estimateTime = minutes.ToString();
                 }
                 else
                 {
-                    // Chooses unit 716 or 717 based on the leading part, which "minutes" also
-                    // holds.
-                    if (minutes <= 1)
+                    // Chooses unit 716 (hour) or 717 (hours) by the hours.
+                    if (hours <= 1)
                     {
                         estimateTimeUnit = res.LoadStringW(716);
                     }
@@ -132,8 +128,8 @@ namespace Evritra.PowerManager.PWMUICtl
                         estimateTimeUnit = res.LoadStringW(717);
                     }
 
-                    // The remainder is padded to two digits, so 7 is shown as "07".
-                    estimateTime = string.Format("{0}:{1}", hours, seconds.ToString("D2"));
+                    // The minutes are padded to two digits, so 7 is shown as "07".
+                    estimateTime = string.Format("{0}:{1}", hours, minutes.ToString("D2"));
                 }
             }
         }

@@ -175,7 +175,7 @@ namespace Evritra.PowerManager.PWMUICtl {
         /// Holds no resources, so the disposing flag has no effect; subclasses can override this to
         /// release their own.
         /// </summary>
-        protected virtual void Dispose(bool p)
+        protected virtual void Dispose(bool disposing)
         {
         }
 

@@ -31,7 +31,7 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             if (splashDlg != null)
             {
-                res.DestorySplashWindow(splashDlg);
+                res.DestroySplashWindow(splashDlg);
                 splashDlg = null;
             }
         }
@@ -43,7 +43,7 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             if (splashDlg != null)
             {
-                res.DestorySplashWindow(splashDlg);
+                res.DestroySplashWindow(splashDlg);
                 splashDlg = null;
             }
         }
@@ -73,7 +73,7 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             if (splashDlg != null)
             {
-                res.DestorySplashWindow(splashDlg);
+                res.DestroySplashWindow(splashDlg);
                 splashDlg = null;
             }
             splashDlg = res.CreateSplashWindow();
@@ -86,7 +86,7 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             if (splashDlg != null)
             {
-                res.DestorySplashWindow(splashDlg);
+                res.DestroySplashWindow(splashDlg);
                 splashDlg = null;
             }
         }

@@ -61,7 +61,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		/// <summary>
 		/// The line number of the name in the predefined plans (PredefinedPlans.txt, read once).
 		/// </summary>
-		private uint GetScetionNoOfPredefinedScheme(string name)
+		private uint GetSectionNoOfPredefinedScheme(string name)
 		{
 			if (predefinedPlans == null)
 			{

@@ -400,7 +400,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			// needs a terminator inside its span.
 			string sn = new string((char*)((byte*)I + 4));
 			name = sn;
-			sectionNumberOfPredefined = GetScetionNoOfPredefinedScheme(sn);
+			sectionNumberOfPredefined = GetSectionNoOfPredefinedScheme(sn);
 			description = new string((char*)((byte*)item + 132));
 			I = item;
 			// Prohibit bit 0 blocks delete, bit 1 blocks edit and bit 2 blocks rename; for example

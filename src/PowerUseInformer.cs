@@ -68,7 +68,7 @@ namespace Evritra.PowerManager.PWMUICtl
         }
 
         #region IDisposable
-        protected virtual void Dispose(bool p)
+        protected virtual void Dispose(bool disposing)
         {
         }
 

@@ -23,11 +23,11 @@ namespace Evritra.PowerManager.PWMUICtl
         }
 
         #region IDisposable
-        protected virtual void Dispose(bool p)
+        protected virtual void Dispose(bool disposing)
         {
             // Disposing frees managed state and, through ReleaseManaged, the unmanaged state; the
             // finalizer path frees the unmanaged state only.
-            if (p)
+            if (disposing)
             {
                 ReleaseManaged();
             }
