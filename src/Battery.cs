@@ -268,8 +268,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				string temp = this.res.LoadStringW(700u);
-				result = this.titleMessage + temp + "\r\n\r\n";
+				result = this.titleMessage + this.res.LoadStringW(700u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -283,8 +282,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				string temp = this.res.LoadStringW(701u);
-				result = this.titleMessage + temp + "\r\n\r\n";
+				result = this.titleMessage + this.res.LoadStringW(701u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -299,7 +297,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				result = this.res.LoadStringW(702u) + "\r\n\r\n";
+				result = this.res.LoadStringW(702u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -313,8 +311,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				string temp = this.res.LoadStringW(703u);
-				result = this.titleMessage + temp + "\r\n\r\n";
+				result = this.titleMessage + this.res.LoadStringW(703u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -328,8 +325,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				string temp = this.res.LoadStringW(704u);
-				result = this.titleMessage + temp + "\r\n\r\n";
+				result = this.titleMessage + this.res.LoadStringW(704u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -343,8 +339,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				string temp = this.res.LoadStringW(705u);
-				result = this.titleMessage + temp + "\r\n\r\n";
+				result = this.titleMessage + this.res.LoadStringW(705u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -367,7 +362,7 @@ namespace Evritra.PowerManager.PWMUICtl
 				}
 				else
 				{
-					result = this.invitation3Message + "\r\n\r\n";
+					result = this.invitation3Message + MSG_DIVIDER;
 				}
 			}
 			return result;
@@ -382,7 +377,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			else
 			{
-				result = this.res.LoadStringW(707u) + "\r\n\r\n";
+				result = this.res.LoadStringW(707u) + MSG_DIVIDER;
 			}
 			return result;
 		}
@@ -415,8 +410,7 @@ namespace Evritra.PowerManager.PWMUICtl
 				}
 				resId = (condition >> 12 & 1u) + 673u;
 			}
-			string temp = this.res.LoadStringW(resId);
-			return this.titleMessage + temp + "\r\n\r\n";
+			return this.titleMessage + this.res.LoadStringW(resId) + MSG_DIVIDER;
 		}
 
 		internal string GetThresholdsMessage(uint condition, uint thresholds)
@@ -442,7 +436,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			{
 				return "";
 			}
-			return this.titleMessage + ms + "\r\n\r\n";
+			return this.titleMessage + ms + MSG_DIVIDER;
 		}
 
 		internal string GetConditionString(uint condition, uint thresholdStart, uint thresholdStop)

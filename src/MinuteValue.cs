@@ -66,24 +66,24 @@ namespace Evritra.PowerManager.PWMUICtl
 		public override uint GetMin()
 		{
 			// MIN is stored in seconds; GetMin converts back to minutes, e.g. 120 gives 2.
-			return MIN / 60u;
+			return MIN / SIXTY_SECONDS;
 		}
 
 		public override uint GetMax()
 		{
 			// MAX is stored in seconds; like GetMin this returns minutes.
-			return MAX / 60u;
+			return MAX / SIXTY_SECONDS;
 		}
 
 		public override void SetMin(uint value)
 		{
 			// Minutes to seconds with no overflow check; inputs above uint.MaxValue / 60 wrap.
-			MIN = value * 60u;
+			MIN = value * SIXTY_SECONDS;
 		}
 
 		public override void SetMax(uint value)
 		{
-			MAX = value * 60u;
+			MAX = value * SIXTY_SECONDS;
 		}
 
 		public override void SetUint(string unit)
@@ -100,45 +100,45 @@ namespace Evritra.PowerManager.PWMUICtl
 				{
 					return 30u;
 				}
-				if (value < 60u)
+				if (value < SIXTY_SECONDS)
 				{
-					return 60u;
+					return SIXTY_SECONDS;
 				}
 			}
-			else if (value < 60u)
+			else if (value < SIXTY_SECONDS)
 			{
-				return 60u;
+				return SIXTY_SECONDS;
 			}
 			uint max = MAX;
 			// Clamps to MAX when less than a minute remains, avoiding overflow of value + 60.
-			if (max - value < 60u)
+			if (max - value < SIXTY_SECONDS)
 			{
 				return max;
 			}
 			// Rounds up to the next whole minute: 150 gives 210 - 30 = 180.
-			return value + 60u - (value + 60u) % 60u;
+			return value + SIXTY_SECONDS - (value + SIXTY_SECONDS) % SIXTY_SECONDS;
 		}
 
 		public override uint DecreaseCurrentValue(uint value)
 		{
 			if (!canUse30Seconds)
 			{
-				if (value <= 60u)
+				if (value <= SIXTY_SECONDS)
 				{
 					return MIN;
 				}
 				// Drops to the previous whole minute: 150 gives 90 - 30 = 60.
-				return value - 60u - (value - 60u) % 60u;
+				return value - SIXTY_SECONDS - (value - SIXTY_SECONDS) % SIXTY_SECONDS;
 			}
 			if (value <= 30u)
 			{
 				return MIN;
 			}
-			if (value <= 60u)
+			if (value <= SIXTY_SECONDS)
 			{
 				return 30u;
 			}
-			return value - 60u - (value - 60u) % 60u;
+			return value - SIXTY_SECONDS - (value - SIXTY_SECONDS) % SIXTY_SECONDS;
 		}
 
 		public override string ToString(uint value)
@@ -150,9 +150,9 @@ namespace Evritra.PowerManager.PWMUICtl
 			}
 			string text = null;
 			// Values below 60 are printed as a bare number with no unit text, e.g. 30 gives "30 ".
-			if (value >= 60u)
+			if (value >= SIXTY_SECONDS)
 			{
-				value /= 60u;
+				value /= SIXTY_SECONDS;
 				text = unitMin;
 				if (value > 1u)
 				{

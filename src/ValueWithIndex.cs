@@ -48,7 +48,7 @@ namespace Evritra.PowerManager.PWMUICtl
 					return index;
 				}
 			}
-			return 0xFFFFFFFF;
+			return INVALID_INDEX;
 		}
 
 		public uint GetSettingValue(uint index)
@@ -57,7 +57,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			// throwing.
 			if ((uint)settingValues.Count <= index)
 			{
-				return 0xFFFFFFFF;
+				return INVALID_SETTING_VALUE;
 			}
 			return settingValues[(int)index];
 		}
@@ -68,7 +68,7 @@ namespace Evritra.PowerManager.PWMUICtl
 			// count.
 			if ((uint)settingValues.Count <= index)
 			{
-				return "Invalid";
+				return INVALID_TEXT;
 			}
 			return texts[(int)index];
 		}
@@ -92,7 +92,7 @@ namespace Evritra.PowerManager.PWMUICtl
 					return texts[(int)index];
 				}
 			}
-			return "Invalid";
+			return INVALID_TEXT;
 		}
 
 		protected virtual void Dispose(bool disposing)
