@@ -192,36 +192,32 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private unsafe void Destroy()
 		{
-			CPwrMgrBatteryScale* ptr = this.batteryScale;
-			if (ptr != null)
+			if (this.batteryScale != null)
 			{
-				NativeMethods.DestructBatteryScale(ptr);
-				NativeMethods.delete((void*)ptr);
+				NativeMethods.DestructBatteryScale(this.batteryScale);
+				NativeMethods.delete(this.batteryScale);
 			}
 			// sbs is deleted whether or not batteryScale was set.
-			NativeMethods.delete((void*)sbs);
+			NativeMethods.delete(sbs);
 		}
 
 		private unsafe void Release()
 		{
-			CPwrMgrBatteryScale* ptr = this.batteryScale;
-			if (ptr != null)
+			if (this.batteryScale != null)
 			{
-				NativeMethods.DestructBatteryScale(ptr);
-				NativeMethods.delete((void*)ptr);
+				NativeMethods.DestructBatteryScale(this.batteryScale);
+				NativeMethods.delete(this.batteryScale);
 			}
-			NativeMethods.delete((void*)sbs);
+			NativeMethods.delete(sbs);
 		}
 
 		private unsafe void SetDeviceChemistry()
 		{
 			// Stays the invalid text unless the presence flag in the status block is set.
 			this.deviceChemistry = this.invalidString;
-			_SMART_BATTERY_STATUS* ptr = this.sbs;
-			if (*(int*)((byte*)ptr + 120) != 0)
+			if (*(int*)((byte*)this.sbs + 120) != 0)
 			{
-				uint num = (uint)*(int*)((byte*)ptr + 124);
-				switch (num)
+				switch (*(uint*)((byte*)this.sbs + 124))
 				{
 					case 1u:
 						this.deviceChemistry = this.res.LoadStringW(618u);
@@ -389,7 +385,6 @@ namespace Evritra.PowerManager.PWMUICtl
 		internal string GetReconditionMessage(uint condition)
 		{
 			uint resId = 0u;
-			BatteryNo batteryNo = this.batteryNo;
 			// Any battery number other than main or second leaves resId at 0 and loads string 0.
 			if (batteryNo != BatteryNo.main)
 			{
@@ -416,21 +411,20 @@ namespace Evritra.PowerManager.PWMUICtl
 		internal string GetThresholdsMessage(uint condition, uint thresholds)
 		{
 			string ms = "";
-			BatteryNo batteryNo = this.batteryNo;
 			if (batteryNo != BatteryNo.main)
 			{
 				if (batteryNo == BatteryNo.second)
 				{
 					// The second battery uses the upper half: condition bits 16 to 28, start
 					// threshold in byte 2, stop in byte 3.
-					ms = this.GetConditionString((condition >> 16 & 0x1fffu), thresholds >> 16 & 255u, thresholds >> 24);
+					ms = this.GetConditionString(condition >> 16 & 0x1fffu, thresholds >> 16 & 255u, thresholds >> 24);
 				}
 			}
 			else
 			{
 				// The main battery uses the low 13 condition bits, start threshold in byte 0, stop
 				// in byte 1.
-				ms = this.GetConditionString((ushort)condition & 0x1fffu, thresholds & 255u, thresholds >> 8 & 255u);
+				ms = this.GetConditionString(condition & 0x1fffu, thresholds & 255u, thresholds >> 8 & 255u);
 			}
 			if (ms == "")
 			{
@@ -599,13 +593,12 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			if (disposing)
 			{
-				CPwrMgrBatteryScale* ptr = this.batteryScale;
-				if (ptr != null)
+				if (this.batteryScale != null)
 				{
-					NativeMethods.DestructBatteryScale(ptr);
-					NativeMethods.delete((void*)ptr);
+					NativeMethods.DestructBatteryScale(this.batteryScale);
+					NativeMethods.delete(this.batteryScale);
 				}
-				NativeMethods.delete((void*)sbs);
+				NativeMethods.delete(sbs);
 				this.batteryScale = null;
 				this.sbs = null;
 				return;

@@ -110,21 +110,19 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public unsafe void RunBatteryStatusUpdateThread()
 		{
-			CWinThread* ptr = pwrmgrThreadData;
 			// Does nothing once EndBatteryStatusUpdateThread has cleared the thread pointer.
-			if (ptr != null)
+			if (pwrmgrThreadData != null)
 			{
-				NativeMethods.PostThreadMessageW((uint)(*(int*)((byte*)ptr + 48)), 33069u, 0u, 0);
+				NativeMethods.PostThreadMessageW((uint)*(int*)((byte*)pwrmgrThreadData + 48), 33069u, 0u, 0);
 			}
 		}
 
 		public unsafe void EndBatteryStatusUpdateThread()
 		{
-			CWinThread* ptr = pwrmgrThreadData;
-			if (ptr != null)
+			if (pwrmgrThreadData != null)
 			{
-				*(int*)((byte*)NativeMethods.AfxDynamicDownCast(NativeMethods.GetBatteryStatusThreadClass(), (CObject*)ptr) + 68) = 1;
-				NativeMethods.PostThreadMessageW((uint)(*(int*)((byte*)pwrmgrThreadData + 48)), 33070u, 0u, 0);
+				*(int*)((byte*)NativeMethods.AfxDynamicDownCast(NativeMethods.GetBatteryStatusThreadClass(), (CObject*)pwrmgrThreadData) + 68) = 1;
+				NativeMethods.PostThreadMessageW((uint)*(int*)((byte*)pwrmgrThreadData + 48), 33070u, 0u, 0);
 				// Cleared so later Run or End calls become no-ops.
 				pwrmgrThreadData = null;
 			}

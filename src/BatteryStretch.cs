@@ -17,25 +17,24 @@ namespace Evritra.PowerManager.PWMUICtl
             res = new Resource();
             // Both text fields start out empty, so the getters return "" until UpdateEstimateTime
             // runs.
-            String s = "";
-            estimateTime = s;
-            estimateTimeUnit = s;
+            estimateTime = "";
+            estimateTimeUnit = "";
         }
 
         public unsafe bool IsCapable()
         {
             // The native call returns an integer. Only the value 1 counts as true.
-            return PWMUICtl.theExtremeBatteryLife().isCapable() == 1 ? true : false;
+            return PWMUICtl.theExtremeBatteryLife().isCapable() == 1;
         }
 
         public unsafe bool IsFirstUse()
         {
-            return PWMUICtl.theExtremeBatteryLife().isFirstUse() == 1 ? true : false;
+            return PWMUICtl.theExtremeBatteryLife().isFirstUse() == 1;
         }
 
         public unsafe bool IsEnable()
         {
-            return PWMUICtl.theExtremeBatteryLife().isEnabled() == 1 ? true : false;
+            return PWMUICtl.theExtremeBatteryLife().isEnabled() == 1;
         }
 
         /// <summary>

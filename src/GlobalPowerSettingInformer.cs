@@ -293,7 +293,7 @@ namespace Evritra.PowerManager.PWMUICtl
 				pbi = new PCIBusItem();
 				// Short-circuits, so a false from an earlier item skips the IsCapable calls of the
 				// later ones.
-				isCapable = (uai.IsCapable() && csi.IsCapable() && ci.IsCapable() && pbi.IsCapable()) ? true : false;
+				isCapable = uai.IsCapable() && csi.IsCapable() && ci.IsCapable() && pbi.IsCapable();
 			}
 			finally
 			{
@@ -380,14 +380,13 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public unsafe void ShowAdvancedLidClosedDialog()
 		{
-			PowerManagementOptions pmo = myPowerManagementOptions;
 			// The beep option counts as on only when it is checked and the lid close value is not
 			// 1.
-			bool s = pmo.BeepPowerCtl.IsChecked && myGlobalEvents.ValueOfLidClose != 1;
-			bool initChecked = pmo.BeepPowerCtl.LidCloseBeepIsChecked;
+			bool enabled = myPowerManagementOptions.BeepPowerCtl.IsChecked && myGlobalEvents.ValueOfLidClose != 1;
+			bool initChecked = myPowerManagementOptions.BeepPowerCtl.LidCloseBeepIsChecked;
 			// initChecked goes in by ref; the dialog's result is written back to the beep item
 			// below.
-			res.ShowAdvancedLidClosedDialog(pmo.BeepPowerCtl.LidCloseBeepIsCapable, s, ref initChecked);
+			res.ShowAdvancedLidClosedDialog(myPowerManagementOptions.BeepPowerCtl.LidCloseBeepIsCapable, enabled, ref initChecked);
 			myPowerManagementOptions.BeepPowerCtl.LidCloseBeepIsChecked = initChecked;
 		}
 

@@ -16,11 +16,10 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		public MinuteValue()
 		{
-			bool temp = false;
+			bool constructed = false;
 			try
 			{
-				Resource res = new Resource();
-				this.res = res;
+				res = new Resource();
 				canUse30Seconds = false;
 				unitMin = res.LoadStringW(755u);
 				unitMins = res.LoadStringW(754u);
@@ -29,13 +28,13 @@ namespace Evritra.PowerManager.PWMUICtl
 				// SetMax is called.
 				MAX = uint.MaxValue;
 				MIN = 0u;
-				temp = true;
+				constructed = true;
 			}
 			finally
 			{
 				// If loading any string throws, base cleanup runs before the exception leaves the
 				// constructor.
-				if (!temp)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
@@ -109,11 +108,10 @@ namespace Evritra.PowerManager.PWMUICtl
 			{
 				return SIXTY_SECONDS;
 			}
-			uint max = MAX;
 			// Clamps to MAX when less than a minute remains, avoiding overflow of value + 60.
-			if (max - value < SIXTY_SECONDS)
+			if (MAX - value < SIXTY_SECONDS)
 			{
-				return max;
+				return MAX;
 			}
 			// Rounds up to the next whole minute: 150 gives 210 - 30 = 180.
 			return value + SIXTY_SECONDS - (value + SIXTY_SECONDS) % SIXTY_SECONDS;

@@ -73,8 +73,7 @@ namespace Evritra.PowerManager.PWMUICtl
         /// </summary>
         public bool AdvancedATMIsCapable()
         {
-            int i = PWMUICtl.atoCanChangeAttri() == 0 ? 0 : 1;
-            return i != 0 ? true : false;
+            return PWMUICtl.atoCanChangeAttri() != 0;
         }
 
         protected virtual void Dispose(bool disposing)

@@ -51,12 +51,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		{
 			// Both 8 and 128 count as shutdown, so a value read back as 128 still reports
 			// IsShutDown.
-			uint num = settingValue;
-			if (num != 8)
-			{
-				return (num == 128u);
-			}
-			return true;
+			return settingValue == 8u || settingValue == 128u;
 		}
 
 		public bool IsAskMeWhatToDo()

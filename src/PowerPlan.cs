@@ -393,28 +393,25 @@ namespace Evritra.PowerManager.PWMUICtl
 		internal unsafe void UpdateInternalData()
 		{
 			isValid = true;
-			_POWERSCHEME_ITEM_IBM* I = item;
 
-			schemeId = *(uint*)I;
+			schemeId = *(uint*)item;
 			// The name and description are read as null-terminated UTF-16 text, so each field
 			// needs a terminator inside its span.
-			string sn = new string((char*)((byte*)I + 4));
-			name = sn;
-			sectionNumberOfPredefined = GetSectionNoOfPredefinedScheme(sn);
+			name = new string((char*)((byte*)item + 4));
+			sectionNumberOfPredefined = GetSectionNoOfPredefinedScheme(name);
 			description = new string((char*)((byte*)item + 132));
-			I = item;
 			// Prohibit bit 0 blocks delete, bit 1 blocks edit and bit 2 blocks rename; for example
 			// 0x5 allows edit only.
-			prohibit = *(uint*)((byte*)I + 656);
+			prohibit = *(uint*)((byte*)item + 656);
 
-			myEffectSettings.Refresh(I);
+			myEffectSettings.Refresh(item);
 			mySystemSettings.Refresh(item);
 			myIdleTimers.Refresh(item);
 		}
 
 		public bool IsPresetScheme()
 		{
-			return (sectionNumberOfPredefined != INVALID_SECTION_NO) ? true : false;
+			return sectionNumberOfPredefined != INVALID_SECTION_NO;
 		}
 
 		public bool CanRename()
@@ -438,7 +435,7 @@ namespace Evritra.PowerManager.PWMUICtl
 		/// </summary>
 		public virtual bool CanRestore()
 		{
-			return (sectionNumberOfPredefined != INVALID_SECTION_NO) ? true : false;
+			return sectionNumberOfPredefined != INVALID_SECTION_NO;
 		}
 
 		/// <summary>

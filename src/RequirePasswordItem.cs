@@ -21,8 +21,7 @@ namespace Evritra.PowerManager.PWMUICtl
             isCapable = true;
             // Shifting right by 2 and masking with 1 isolates bit 2. For example, a flags value of
             // 0x6 gives 1, and 0x3 gives 0.
-            int i1 = ((*((int*)((sbyte*)gpp + 172))) >> 2) & 0x1;
-            isChecked = i1 != 0;
+            isChecked = (*(int*)((byte*)gpp + 172) >> 2 & 0x1) != 0;
         }
 
         /// <summary>
@@ -36,11 +35,11 @@ namespace Evritra.PowerManager.PWMUICtl
                 // OR with 4 sets bit 2. AND with -5 (all ones except bit 2) clears it.
                 if (isChecked)
                 {
-                    *((int*)((sbyte*)gpp + 172)) = (*((int*)((sbyte*)gpp + 172))) | 4;
+                    *(int*)((byte*)gpp + 172) |= 4;
                 }
                 else
                 {
-                    *((int*)((sbyte*)gpp + 172)) = (*((int*)((sbyte*)gpp + 172))) & -5;
+                    *(int*)((byte*)gpp + 172) &= -5;
                 }
             }
         }
@@ -52,11 +51,11 @@ namespace Evritra.PowerManager.PWMUICtl
         {
             if (isChecked)
             {
-                *((int*)((sbyte*)gpp + 172)) = (*((int*)((sbyte*)gpp + 172))) | 4;
+                *(int*)((byte*)gpp + 172) |= 4;
             }
             else
             {
-                *((int*)((sbyte*)gpp + 172)) = (*((int*)((sbyte*)gpp + 172))) & -5;
+                *(int*)((byte*)gpp + 172) &= -5;
             }
         }
 

@@ -51,10 +51,9 @@ namespace Evritra.PowerManager.PWMUICtl
 		/// </summary>
 		public virtual uint IncreaseCurrentValue(uint value)
 		{
-			uint num = max;
-			if (value >= num)
+			if (value >= max)
 			{
-				return num;
+				return max;
 			}
 			return value + 1u;
 		}
@@ -64,10 +63,9 @@ namespace Evritra.PowerManager.PWMUICtl
 		/// </summary>
 		public virtual uint DecreaseCurrentValue(uint value)
 		{
-			uint num = min;
-			if (value <= num)
+			if (value <= min)
 			{
-				return num;
+				return min;
 			}
 			return value - 1u;
 		}
