@@ -23,14 +23,11 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private unsafe void CreateValue()
 		{
-			uint startIndex = 0;
-
 			// Keys are 0, 1 and 2, and resource id is 520 plus the key, so key 2 reads resource
 			// 522.
-			for (uint i = startIndex; i < startIndex + 3; ++i)
+			for (uint i = 0; i < 3; ++i)
 			{
-				string s = res.LoadStringW(520 + i);
-				value.Add(i, s);
+				value.Add(i, res.LoadStringW(520 + i));
 			}
 		}
 
@@ -97,12 +94,9 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private unsafe void CreateValue()
 		{
-			uint startIndex = 0;
-
-			for (uint i = startIndex; i < startIndex + 3; ++i)
+			for (uint i = 0; i < 3; ++i)
 			{
-				string s = res.LoadStringW(530 + i);
-				value.Add(i, s);
+				value.Add(i, res.LoadStringW(530 + i));
 			}
 		}
 
@@ -166,13 +160,10 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private unsafe void CreateValue()
 		{
-			uint startIndex = 0;
-
-			// Only two entries here: the loop stops at startIndex + 2.
-			for (uint i = startIndex; i < startIndex + 2; ++i)
+			// Only two entries here: the loop stops at 2.
+			for (uint i = 0; i < 2; ++i)
 			{
-				string s = res.LoadStringW(590 + i);
-				value.Add(i, s);
+				value.Add(i, res.LoadStringW(590 + i));
 			}
 		}
 
@@ -236,12 +227,9 @@ namespace Evritra.PowerManager.PWMUICtl
 
 		private unsafe void CreateValue()
 		{
-			uint startIndex = 0;
-
-			for (uint i = startIndex; i < startIndex + 2; ++i)
+			for (uint i = 0; i < 2; ++i)
 			{
-				string s = res.LoadStringW(590 + i);
-				value.Add(i, s);
+				value.Add(i, res.LoadStringW(590 + i));
 			}
 		}
 
